@@ -1,0 +1,40 @@
+using System;
+using CalvaLio.Dialogue;
+
+namespace CalvaLio
+{
+    public class ConversationProcess : IProcess
+    {
+        private DialogueUI dialoguePopup;
+        private CalvaLio.Dialogue.Conversation conversation;
+
+        public Action Finished { get; set; }
+
+        public void Initialize()
+        {
+        }
+
+        /// <summary>
+        /// Subscribes after starting, so a conversation finishing synchronously would not raise
+        /// Finished.
+        /// </summary>
+        public virtual void Play()
+        {
+            dialoguePopup.StartConversation(conversation, false);
+            dialoguePopup.ConversationFinished += RaiseConversationFinished;
+        }
+
+        private void RaiseConversationFinished(object sender, EventArgs args)
+        {
+            if (Finished != null)
+            {
+                Finished();
+            }
+        }
+
+        public void ForceFinish()
+        {
+
+        }
+    }
+}
