@@ -5,6 +5,17 @@ using Random = UnityEngine.Random;
 [Serializable]
 public partial class Circle_Around_Particle : MonoBehaviour
 {
+    public int dir;
+    public int speedMult;
+    public float up_down_speed;
+    public float up_down_multiply;
+    public float JITTER;
+    public Transform sphereObject;
+    public bool Shock_effect;
+    public bool vertical_plane;
+    public bool up_down_motion;
+    private Transform trans;
+
     public Circle_Around_Particle()
     {
         float a = 2f;
