@@ -26,6 +26,13 @@ namespace CalvaLio.Host
                 case "click":
                     Find(rest).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                     break;
+                case "type":
+                    string[] nameAndText = rest.Split(new[] { ' ' }, 2);
+                    Find(nameAndText[0]).GetComponent<UIInput>().value = nameAndText.Length > 1 ? nameAndText[1] : "";
+                    break;
+                case "join":
+                    PhotonNetwork.CreateRoom(rest);
+                    break;
                 case "send":
                     Send(rest.Split(new[] { ' ' }, 3));
                     break;

@@ -12,6 +12,8 @@ namespace CalvaLio.Tests
         protected EngineTest()
         {
             Engine.Reset();
+            PhotonNetwork.Reset();
+            I2.Loc.LocalizationManager.CurrentLanguage = "English";
             Engine.RethrowExceptions = true;
             Random.InitState(7);
             CalvaLio.Host.Scenes.Register();

@@ -1,0 +1,91 @@
+// Stand-in for Photon PUN's PhotonView and its MonoBehaviour bases: RPCs reach only the local
+// player, who is the owner of every view here.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public class PhotonView : UnityEngine.MonoBehaviour
+{
+    public PhotonPlayer owner => PhotonNetwork.player;
+
+    public bool isMine => true;
+
+    public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+    {
+        if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered)
+        {
+            RunLocally(methodName, parameters);
+        }
+    }
+
+    public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
+    {
+        if (targetPlayer == PhotonNetwork.player)
+        {
+            RunLocally(methodName, parameters);
+        }
+    }
+
+    private void RunLocally(string methodName, object[] parameters)
+    {
+        foreach (UnityEngine.MonoBehaviour mb in GetComponents<UnityEngine.MonoBehaviour>())
+        {
+            for (Type t = mb.GetType(); t != null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    ParameterInfo[] ps = m.GetParameters();
+                    bool withInfo = ps.Length > 0 && ps[ps.Length - 1].ParameterType == typeof(PhotonMessageInfo);
+                    if (m.Name != methodName || !m.IsDefined(typeof(PunRPC), true) || ps.Length != parameters.Length + (withInfo ? 1 : 0))
+                    {
+                        continue;
+                    }
+                    object[] args = withInfo ? parameters.Concat(new object[] { new PhotonMessageInfo(PhotonNetwork.player, this) }).ToArray() : parameters;
+                    m.Invoke(mb, args);
+                    return;
+                }
+            }
+        }
+        Debug.LogError("PhotonView with no method \"" + methodName + "\" marked with [PunRPC]");
+    }
+}
+
+namespace Photon
+{
+    public class MonoBehaviour : UnityEngine.MonoBehaviour
+    {
+        public PhotonView photonView => GetComponent<PhotonView>();
+    }
+
+    public class PunBehaviour : MonoBehaviour
+    {
+        public virtual void OnJoinedRoom()
+        {
+        }
+
+        public virtual void OnCreatedRoom()
+        {
+        }
+
+        public virtual void OnLeftRoom()
+        {
+        }
+
+        public virtual void OnFailedToConnectToPhoton(DisconnectCause cause)
+        {
+        }
+    }
+}
+
+namespace ExitGames.Client.Photon
+{
+    public class Hashtable : System.Collections.Generic.Dictionary<object, object>
+    {
+        public new object this[object key]
+        {
+            get => TryGetValue(key, out object v) ? v : null;
+            set => base[key] = value;
+        }
+    }
+}
