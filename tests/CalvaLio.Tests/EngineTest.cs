@@ -13,6 +13,7 @@ namespace CalvaLio.Tests
         {
             Engine.Reset();
             PhotonNetwork.Reset();
+            CharacterManager.Instance.ClearCachedCharacterData();
             I2.Loc.LocalizationManager.CurrentLanguage = "English";
             Engine.RethrowExceptions = true;
             Random.InitState(7);

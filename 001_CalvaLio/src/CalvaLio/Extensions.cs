@@ -1,0 +1,44 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace CalvaLio
+{
+    public static class Extensions
+    {
+        /// <summary>
+        /// Removes the entries whose value is null, or a destroyed engine object.
+        /// </summary>
+        public static void StripKeysWithNullValues<TKey, TValue>(this IDictionary<TKey, TValue> dictionary) where TValue : UnityEngine.Object
+        {
+            foreach (TKey key in dictionary.Where(pair => pair.Value == null).Select(pair => pair.Key).ToList())
+            {
+                dictionary.Remove(key);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action after the delay in game time (so it waits while time is stopped).
+        /// </summary>
+        public static Coroutine PerformActionAfterDelay(this MonoBehaviour runner, Action action, float delay)
+        {
+            return runner.StartCoroutine(ActionAfterWait(action, new WaitForSeconds(delay)));
+        }
+
+        /// <summary>
+        /// Runs the action after the delay in real time, whatever the time scale.
+        /// </summary>
+        public static Coroutine PerformActionAfterRealtimeDelay(this MonoBehaviour runner, Action action, float delay)
+        {
+            return runner.StartCoroutine(ActionAfterWait(action, new WaitForSecondsRealtime(delay)));
+        }
+
+        private static IEnumerator ActionAfterWait(Action action, object wait)
+        {
+            yield return wait;
+            action();
+        }
+    }
+}
