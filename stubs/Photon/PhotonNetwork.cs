@@ -107,14 +107,13 @@ public static class PhotonNetwork
     public static bool offlineMode { get; set; }
     public static bool isMessageQueueRunning { get; set; } = true;
 
-    /// <summary>Puts the local player into an offline room of that name and tells every behaviour (OnCreatedRoom, OnJoinedRoom).</summary>
+    /// <summary>Puts the local player alone into a room of that name, as the server would (offlineMode stays as the game set it), and tells every behaviour (OnCreatedRoom, OnJoinedRoom).</summary>
     public static bool CreateRoom(string roomName)
     {
         if (inRoom)
         {
             return false;
         }
-        offlineMode = true;
         room = new Room(roomName);
         Broadcast("OnCreatedRoom");
         Broadcast("OnJoinedRoom");

@@ -104,6 +104,8 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => pressedKeys.Contains(key);
 
+        public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode key) && GetKey(key);
+
         /// <summary>Stand-in only: holds a key down (or lets it go) for the frames that follow.</summary>
         public static void SetKey(KeyCode key, bool down)
         {

@@ -46,5 +46,10 @@ namespace CalvaLio
         {
             UIFramework.Instance.ShowInfo(text);
         }
+
+        public void ClearPlayerPrefs()
+        {
+            PlayerPrefsUtility.ClearPlayerPrefs();
+        }
     }
 }
