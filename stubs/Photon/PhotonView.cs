@@ -1,5 +1,5 @@
 // Stand-in for Photon PUN's PhotonView and its MonoBehaviour bases: RPCs reach only the local
-// player, who is the owner of every view here.
+// player, who is the owner of every view here unless its ownership is transferred.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -7,7 +7,11 @@ using UnityEngine;
 
 public class PhotonView : UnityEngine.MonoBehaviour
 {
-    public PhotonPlayer owner => PhotonNetwork.player;
+    private PhotonPlayer ownerField;
+
+    public PhotonPlayer owner => ownerField ?? PhotonNetwork.player;
+
+    public void TransferOwnership(PhotonPlayer newOwner) => ownerField = newOwner;
 
     public bool isMine => true;
 

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace CalvaLio
+{
+    /// <summary>
+    /// Turns off the buttons below it while disableButton is set, so hidden elements can't be
+    /// pressed.
+    /// </summary>
+    public class ButtonChecks : MonoBehaviour
+    {
+        private bool buttonDisabled;
+
+        public bool disableButton
+        {
+            get { return buttonDisabled; }
+            set
+            {
+                buttonDisabled = value;
+                foreach (UIButton button in GetComponentsInChildren<UIButton>(true))
+                {
+                    button.isEnabled = !value;
+                }
+            }
+        }
+    }
+}

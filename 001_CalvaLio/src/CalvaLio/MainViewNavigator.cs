@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace CalvaLio
+{
+    /// <summary>
+    /// The main view's camera: looks at a target from its offset, and keeps doing so with the
+    /// player's wolf once told to follow it.
+    /// </summary>
+    public class MainViewNavigator : MonoBehaviour
+    {
+        #region Serialized Fields
+        [SerializeField] private Vector3 viewOffset = new Vector3(0f, 10f, -10f);
+        #endregion
+
+        private bool followingHorse;
+
+        public AnimalMovement PlayerHorse { get; set; }
+
+        public void LookAtImmediately(Transform target)
+        {
+            transform.position = target.position + viewOffset;
+            transform.LookAt(target);
+        }
+
+        public void FollowHorse()
+        {
+            followingHorse = true;
+        }
+
+        private void LateUpdate()
+        {
+            if (followingHorse && PlayerHorse != null)
+            {
+                LookAtImmediately(PlayerHorse.transform);
+            }
+        }
+    }
+}
