@@ -46,13 +46,6 @@ namespace CalvaLio.Host
                 .Set("playButton", Button("PlayButton", startScreen.transform, startScreen, "Play").gameObject);
         }
 
-        private static UIButton Button(string name, Transform parent, MonoBehaviour target, string method)
-        {
-            UIButton button = Create<UIButton>(name, parent);
-            button.onClick.Add(new EventDelegate(target, method));
-            return button;
-        }
-
         private static void Trans()
         {
             Camera camera = Create<Camera>("Main Camera");
