@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace CalvaLio
+{
+    /// <summary>
+    /// The mark over a prey the wolf can hunt; it goes once the prey starts running.
+    /// </summary>
+    public class PreyOverlay : MonoBehaviour
+    {
+        public void DestroyOverlay(AnimalPrey prey)
+        {
+            Destroy(gameObject);
+        }
+    }
+}
