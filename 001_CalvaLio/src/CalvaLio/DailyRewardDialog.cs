@@ -71,6 +71,7 @@ namespace CalvaLio
         protected override void Start()
         {
             base.Start();
+            this.SetDescription();
         }
         
         protected override void Awake()

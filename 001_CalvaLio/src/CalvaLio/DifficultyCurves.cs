@@ -11,5 +11,11 @@ namespace CalvaLio
 
         /// <summary>Experience needed to reach each player level: 100 more for each level.</summary>
         public static readonly int[] PlayerXpForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 50 * level * (level + 1)).ToArray();
+
+        /// <summary>The free gems of the daily reward dialog at each player level: one more every 5 levels.</summary>
+        public static readonly int[] GemDropForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 2 + level / 5).ToArray();
+
+        /// <summary>The free gold (horseshoes) of the daily reward dialog at each player level: 10 more each level.</summary>
+        public static readonly int[] HorseshoeDropForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 100 + 10 * level).ToArray();
     }
 }

@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using CalvaLio.Host;
+using UnityEngine;
+using Xunit;
+
+namespace CalvaLio.Tests
+{
+    public class DailyRewardTests : EngineTest
+    {
+        private static SupplyContainer Supplies => SupplyContainer.Instance;
+
+        private static DailyPrizePanel[] ShowDialog()
+        {
+            Commands.Run("send DailyReward Show");
+            Engine.Run(0.3f);
+            return GameObject.Find("Prize Grid")?.GetComponentsInChildren<DailyPrizePanel>();
+        }
+
+        private static void Restart()
+        {
+            Engine.LoadScene("MainScene");
+            Engine.Frame();
+        }
+
+        [Fact]
+        public void GridShowsEachDaysRewardAndTheDropsForThePlayersLevel()
+        {
+            Restart();
+            OversightModel.instance.PlayerXpBank.AddXP(DifficultyCurves.PlayerXpForLevel[5]);
+            DailyPrizePanel[] days = ShowDialog();
+
+            Assert.Equal(new[] { "Day 1", "Day 2", "Day 3", "Day 4", "Day 5" }, days.Select(d => d.dayLabel.UiLabel.text));
+            Assert.Equal(new[] { "50 Meat", "5 Gems", "100 Meat", "10 Gems", "Unlock WingedWolf" }, days.Select(d => d.rewardLabel.UiLabel.text));
+            Assert.Equal(new[] { "food1", "crystal", "food1", "crystal", "horse_33" }, days.Select(d => d.rewardIcon.spriteName));
+            Assert.Equal(new[] { Color.green, Color.white, Color.white, Color.white, Color.white }, days.Select(d => d.background.color));
+            Assert.Equal(new[] { 0f, 200f, 400f }, days.Take(3).Select(d => d.transform.localPosition.x));
+            Assert.Equal("150", GameObject.Find("Gold Drop").GetComponent<UILabel>().text);
+            Assert.Equal("3", GameObject.Find("Gem Drop").GetComponent<UILabel>().text);
+            Assert.Equal("Come back every 5 hours for free currency!", GameObject.Find("Description").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void ClaimGivesTheDropsAndTheDayOnceThenWaitsForTheNextDropAcrossARestart()
+        {
+            Restart();
+            ShowDialog();
+            Commands.Run("click Claim");
+
+            Assert.Equal(new[] { 100, 2, 50 }, new[] { Supplies.Gold.Amount, Supplies.Gems.Amount, Supplies.Meat.Amount });
+            Assert.Null(GameObject.Find("Claim"));
+            Assert.Null(ShowDialog());
+            Restart();
+            Assert.Null(ShowDialog());
+
+            PlayerPrefs.SetString("NextFreeDrop", DateTime.Now.AddMinutes(-1).Ticks.ToString());
+            Restart();
+            DailyPrizePanel[] days = ShowDialog();
+            Assert.Equal(new[] { Color.gray, Color.green, Color.white }, days.Take(3).Select(d => d.background.color));
+            Commands.Run("click Claim");
+            Assert.Equal(new[] { 200, 9, 50 }, new[] { Supplies.Gold.Amount, Supplies.Gems.Amount, Supplies.Meat.Amount });
+        }
+
+        [Fact]
+        public void LastDayGivesTheWolfAndTheCalendarStartsOver()
+        {
+            PlayerPrefs.SetInt("DailyRewardNextDay", 4);
+            Restart();
+            ShowDialog();
+            Commands.Run("click Claim");
+
+            Assert.Contains(CharacterManager.Instance.GetAllCharacters(), c => c.CharDataID == 33);
+            PlayerPrefs.SetString("NextFreeDrop", "0");
+            Restart();
+            Assert.Equal(new[] { Color.green, Color.white }, ShowDialog().Take(2).Select(d => d.background.color));
+        }
+
+        [Fact]
+        public void SupplyPaysOnlyWhatItHolds()
+        {
+            Restart();
+            Supplies.Gems.AddSupply(5);
+
+            Assert.False(Supplies.Gems.UseSupply(6));
+            Assert.True(Supplies.Gems.UseSupply(5));
+            Assert.Equal(0, Supplies.Gems.Amount);
+        }
+    }
+}
