@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 namespace CalvaLio
 {
@@ -13,12 +15,18 @@ namespace CalvaLio
         public static readonly int[] PlayerXpForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 50 * level * (level + 1)).ToArray();
 
         /// <summary>The least and the most meat a hunted prey of each kind gives.</summary>
-        public static readonly System.Collections.Generic.Dictionary<PreyType, UnityEngine.Vector2Int> HuntMeatRewards = new System.Collections.Generic.Dictionary<PreyType, UnityEngine.Vector2Int>
+        public static readonly Dictionary<PreyType, Vector2Int> HuntMeatRewards = new Dictionary<PreyType, Vector2Int>
         {
-            { PreyType.Rabbit, new UnityEngine.Vector2Int(1, 3) },
-            { PreyType.Sheep, new UnityEngine.Vector2Int(2, 5) },
-            { PreyType.Gazelle, new UnityEngine.Vector2Int(3, 7) },
-            { PreyType.Giraffe, new UnityEngine.Vector2Int(5, 10) }
+            { PreyType.Rabbit, new Vector2Int(1, 3) },
+            { PreyType.Sheep, new Vector2Int(2, 5) },
+            { PreyType.Gazelle, new Vector2Int(3, 7) },
+            { PreyType.Giraffe, new Vector2Int(5, 10) }
         };
+
+        /// <summary>The free gems of the daily reward dialog at each player level: one more every 5 levels.</summary>
+        public static readonly int[] GemDropForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 2 + level / 5).ToArray();
+
+        /// <summary>The free gold (horseshoes) of the daily reward dialog at each player level: 10 more each level.</summary>
+        public static readonly int[] HorseshoeDropForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 100 + 10 * level).ToArray();
     }
 }
