@@ -23,24 +23,42 @@ public class UIButton : MonoBehaviour
     }
 }
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     private readonly Callback callback;
+    [SerializeField] private MonoBehaviour target;
+    [SerializeField] private string methodName;
+
+    private EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback callback)
     {
         this.callback = callback;
     }
 
-    /// <summary>A delegate set in the inspector: a method of a component, by name.</summary>
+    /// <summary>A delegate set in the inspector: a method of a component, by name (kept, pointing at the copy, when a prefab is copied).</summary>
     public EventDelegate(MonoBehaviour target, string methodName)
     {
-        callback = () => target.SendMessage(methodName);
+        this.target = target;
+        this.methodName = methodName;
     }
 
-    public void Execute() => callback();
+    public void Execute()
+    {
+        if (callback != null)
+        {
+            callback();
+        }
+        else if (target != null)
+        {
+            target.SendMessage(methodName);
+        }
+    }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
@@ -70,10 +88,12 @@ public static class NGUITools
         return go;
     }
 
+    /// <summary>Takes the children off the parent at once (so the parent's layout no longer counts them) and destroys them.</summary>
     public static void DestroyChildren(Transform t)
     {
         foreach (Transform child in t)
         {
+            child.SetParent(null, false);
             Object.Destroy(child.gameObject);
         }
     }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using UnityEngine;
 
 namespace CalvaLio
@@ -50,6 +52,27 @@ namespace CalvaLio
         public void ClearPlayerPrefs()
         {
             PlayerPrefsUtility.ClearPlayerPrefs();
+        }
+
+        public EarlyFeedbackAsker earlyFeedbackAsker;
+
+        /// <summary>
+        /// Waits a frame, so the asker has read its saved state in its own Start, then asks for
+        /// feedback when the asker says it is time.
+        /// </summary>
+        private IEnumerator Start()
+        {
+            yield return null;
+            earlyFeedbackAsker.FeedbackFinished += FeedbackFinished;
+            if (earlyFeedbackAsker.DisplayFeedbackDialog())
+            {
+                earlyFeedbackAsker.AskForFeedback();
+            }
+        }
+
+        private void FeedbackFinished(object sender, EventArgs args)
+        {
+            earlyFeedbackAsker.FeedbackFinished -= FeedbackFinished;
         }
     }
 }

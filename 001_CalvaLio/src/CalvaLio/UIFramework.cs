@@ -95,5 +95,19 @@ namespace CalvaLio
                 MoveIn(child);
             }
         }
+
+        public GameObject dialog1;
+        public GameObject dialog3;
+
+        /// <summary>
+        /// A copy of the dialog prefab under the UI root with its texts set from the terms, hidden
+        /// until shown.
+        /// </summary>
+        public DialogPanel SpawnDialog(GameObject prefab, string headerTerm, string bodyTerm, string icon = null, string btn1 = null, string btn2 = null)
+        {
+            DialogPanel dialog = NGUITools.AddChild(uiRoot, prefab).GetComponent<DialogPanel>();
+            dialog.SetContent(headerTerm, bodyTerm, icon, btn1, btn2);
+            return dialog;
+        }
     }
 }

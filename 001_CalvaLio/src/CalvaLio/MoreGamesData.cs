@@ -1,0 +1,14 @@
+namespace CalvaLio
+{
+    /// <summary>
+    /// The games promoted on the menu's more games tab.
+    /// </summary>
+    public static class MoreGamesData
+    {
+        public static readonly GamePromoInfo[] Games =
+        {
+            new GamePromoInfo("MoreGames_Title1", "promo1", "https://example.com/games/1", "MoreGames_Desc1"),
+            new GamePromoInfo("MoreGames_Title2", "promo2", "https://example.com/games/2", "MoreGames_Desc2")
+        };
+    }
+}
