@@ -35,8 +35,7 @@ namespace CalvaLio.Host
             UIFramework framework = uiRoot.GetComponent<UIFramework>();
             framework.dialog1 = CreateDialogPrefab("Dialog1", true);
             framework.dialog3 = CreateDialogPrefab("Dialog3", false);
-            RateUsPanel rateUs = Engine.Prefab("Rate Us").AddComponent<RateUsPanel>().Set("rateLink", "https://example.com/rate");
-            Button("Rate", rateUs.transform, rateUs, "Rate");
+            RateUsPanel rateUs = Engine.Prefab("Rate Us").AddComponent<RateUsPanel>();
             Button("Close Rate Us", rateUs.transform, rateUs, "Hide");
             HidePanelChildren(rateUs.transform);
 
