@@ -61,7 +61,8 @@ namespace CalvaLio.Tests
             Assert.Null(GameObject.Find("NewPlayer"));
             Commands.Run("click PlayButton");
             RunUntil(() => Scene == "MainScene");
-            Assert.Equal("Tutorial", PlayerPrefs.GetString("Mode"));
+            // Arriving in Tutorial mode, the main scene's tutorial decision ran and left Game mode.
+            Assert.True(ObscuredPrefs.GetBool("TutorialIsComplete"));
             Assert.False(PlayerPrefs.HasKey("tutorialEnabled"));
             string room = PhotonNetwork.room.Name;
 

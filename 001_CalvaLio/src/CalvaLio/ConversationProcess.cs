@@ -10,6 +10,12 @@ namespace CalvaLio
 
         public Action Finished { get; set; }
 
+        public ConversationProcess(DialogueUI dialoguePopup, CalvaLio.Dialogue.Conversation conversation)
+        {
+            this.dialoguePopup = dialoguePopup;
+            this.conversation = conversation;
+        }
+
         public void Initialize()
         {
         }
