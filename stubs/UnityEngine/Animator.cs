@@ -1,5 +1,7 @@
 // Stand-in for the engine's Animator (no clips are played): it keeps its parameters, and its
-// state machine behaviours hear OnStateEnter when the animator enters a state.
+// state machine behaviours hear OnStateEnter when the animator enters a state. A trigger given a
+// state (as the controller asset would) holds that state for its length, then enters the next one.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,7 +22,25 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        internal readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+        [SerializeField] private List<StateMachineBehaviour> behavioursField = new List<StateMachineBehaviour>();
+        [SerializeField] private List<TriggeredState> triggeredStates = new List<TriggeredState>();
+        private bool ownBehaviours;
+        private TriggeredState playing;
+        private float playingEndsAt;
+
+        /// <summary>A copy made by Instantiate gets its own behaviours, as each animator does in the engine.</summary>
+        internal List<StateMachineBehaviour> behaviours
+        {
+            get
+            {
+                if (!ownBehaviours)
+                {
+                    behavioursField = behavioursField.Select(b => Instantiate(b)).ToList();
+                    ownBehaviours = true;
+                }
+                return behavioursField;
+            }
+        }
 
         public void SetBool(string name, bool value) => parameters[name] = value;
 
@@ -34,7 +54,17 @@ namespace UnityEngine
 
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
 
-        public void SetTrigger(string name) => parameters[name] = true;
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            TriggeredState state = triggeredStates.Find(t => t.trigger == name);
+            if (state != null)
+            {
+                parameters.Remove(name);
+                playing = state;
+                playingEndsAt = Time.time + state.length;
+            }
+        }
 
         public void ResetTrigger(string name) => parameters.Remove(name);
 
@@ -55,6 +85,31 @@ namespace UnityEngine
             {
                 b.OnStateEnter(this, new AnimatorStateInfo { fullPathHash = stateName.GetHashCode() }, 0);
             }
+        }
+
+        /// <summary>Stand-in only (what the controller asset holds): the trigger plays a state of the given length, then the animator enters nextState.</summary>
+        public void AddTriggeredState(string trigger, float length, string nextState)
+        {
+            triggeredStates.Add(new TriggeredState { trigger = trigger, length = length, nextState = nextState });
+        }
+
+        /// <summary>Called by the engine each frame: a state played to its end moves on.</summary>
+        internal void Advance()
+        {
+            if (playing != null && Time.time >= playingEndsAt - 1E-05f)
+            {
+                string next = playing.nextState;
+                playing = null;
+                EnterState(next);
+            }
+        }
+
+        [Serializable]
+        private class TriggeredState
+        {
+            public string trigger;
+            public float length;
+            public string nextState;
         }
     }
 

@@ -51,6 +51,8 @@ namespace UnityEngine
             }
         }
 
+        internal static GameObject FindPrefab(string prefabName) => objects.FirstOrDefault(go => go.isPrefab && go.name == prefabName);
+
         public static void RegisterScene(string sceneName, Action builder) => sceneBuilders[sceneName] = builder;
 
         internal static bool HasScene(string sceneName) => sceneBuilders.ContainsKey(sceneName);
@@ -127,6 +129,13 @@ namespace UnityEngine
                 CallIfRunning(mb, "Update");
             }
             ResumeCoroutines();
+            foreach (GameObject go in SceneObjects())
+            {
+                foreach (Animator animator in go.GetComponents<Animator>().Where(a => a.isActiveAndEnabled))
+                {
+                    animator.Advance();
+                }
+            }
             foreach (MonoBehaviour mb in LiveBehaviours())
             {
                 CallIfRunning(mb, "LateUpdate");

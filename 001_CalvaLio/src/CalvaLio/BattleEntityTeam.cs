@@ -83,8 +83,9 @@ namespace CalvaLio
 			}
 
 			// Killing a fighter earlier in the list shifts the timed one down by one, so the index
-			// is moved back to keep pointing at it.
-			if (battleEntity.spawnPointIndex < battleEntities[currentlyTimedEntity].spawnPointIndex)
+			// is moved back to keep pointing at it; when the timed one itself is killed, moving back
+			// lets the restart below land on the fighter that took its place.
+			if (battleEntities.IndexOf(battleEntity) <= currentlyTimedEntity)
 			{
 				currentlyTimedEntity -= 1;
 			}

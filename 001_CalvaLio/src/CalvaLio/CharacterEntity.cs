@@ -1,10 +1,12 @@
+using UnityEngine;
+
 namespace CalvaLio
 {
     /// <summary>
     /// One of the player's wolves: which wolf it is (its character data), its personality, and what
     /// it has earned. CharacterManager keeps and saves it.
     /// </summary>
-    public class CharacterEntity
+    public class CharacterEntity : IBattleEntityData
     {
         public CharacterEntity(CharEntityID id, int charDataID, Personality personality)
         {
@@ -24,6 +26,32 @@ namespace CalvaLio
         public CharacterData Data
         {
             get { return CharacterDataContainer.GetCharacterData(CharDataID); }
+        }
+
+        private const float BATTLE_HEALTH = 100f;
+        private const float BATTLE_RECOVERY_TIME = 3f;
+
+        private AbilitySet abilitySet;
+        private Attributes attributes;
+
+        /// <summary>
+        /// Claw attack, its kind's attack and its personality's ability, at level 0.
+        /// </summary>
+        public AbilitySet AbilitySet
+        {
+            get { return abilitySet ?? (abilitySet = new AbilitySet(AbilityResource.GetAbilitiesForWolf(CharDataID, Personality), 0)); }
+            set { abilitySet = value; }
+        }
+
+        public Attributes Attributes
+        {
+            get { return attributes ?? (attributes = new Attributes(BATTLE_HEALTH, BATTLE_RECOVERY_TIME)); }
+            set { attributes = value; }
+        }
+
+        public BattleEntityController SpawnBattleEntity(Vector3 position, Quaternion rotation)
+        {
+            return BattleEntityController.Spawn("BattleEntities/Wolf", this, position, rotation);
         }
     }
 }

@@ -46,5 +46,45 @@ namespace CalvaLio
         {
             UIFramework.Instance.ShowInfo(text);
         }
+
+        [SerializeField] private BattleSelectionHandler battleSelectionHandler;
+        [SerializeField] private BattleArenaResource battleArena;
+        [SerializeField] private TurnBasedBattleController battleController;
+        private AnimalType battledAnimal;
+
+        /// <summary>
+        /// Picks one of the player's wolves (by its ID) for the battle, or drops it when picked
+        /// already, as its selection panel would.
+        /// </summary>
+        public void ToggleBattleWolf(int characterID)
+        {
+            CharacterEntity character = CharacterManager.Instance.GetCharacter(new CharEntityID(characterID));
+            bool selected = !battleArena.BattleEntityTeams[0].battleEntities.Exists(entity => entity.BattleEntityData == character);
+            battleSelectionHandler.ToggleSelectedEntity(this, new PanelSelectedEventArgs(character, selected));
+        }
+
+        /// <summary>
+        /// The picked wolves (the selected wolf when none is picked) fight three of the animal.
+        /// </summary>
+        public void StartBattle(AnimalType animal)
+        {
+            if (battleArena.BattleEntityTeams[0].cEntities == 0)
+            {
+                ToggleBattleWolf(SelectedWolf.ID.Value);
+            }
+            foreach (IBattleEntityData enemy in new BattleTeamEntityData(new AnimalBattleData(animal))._battleEntityDatas)
+            {
+                battleArena.SpawnBattleEntityToTeam(enemy, 1);
+            }
+            battledAnimal = animal;
+            battleController.BattleCompleted -= OnBattleCompleted;
+            battleController.BattleCompleted += OnBattleCompleted;
+            battleController.StartBattle();
+        }
+
+        private void OnBattleCompleted(int winningTeam)
+        {
+            Debug.Log("Battle against " + battledAnimal + " won by team " + winningTeam);
+        }
     }
 }

@@ -129,7 +129,7 @@ namespace CalvaLio
 			// Cancel selection sequence when entity dies
 			if (caster == battleEntity)
 			{
-				abilitySelectionUI.AbilitySelected -= OnAbilitySelected;
+				abilitySelectionHandler.AbilitySelected -= OnAbilitySelected;
 				battleArenaResource.battleCamera.InteractionMade -= StoreSelectedTarget;
 				battleArenaResource.battleCamera.enableInteraction = false;
 				abilitySelectionHandler.HideAbilitySelection();
@@ -139,7 +139,7 @@ namespace CalvaLio
 
 		public void Cleanup()
 		{
-			abilitySelectionUI.AbilitySelected -= OnAbilitySelected;
+			abilitySelectionHandler.AbilitySelected -= OnAbilitySelected;
 			abilitySelectionUI.TargetSelected -= EndSelectSequence;
 			if (battleArenaResource != null)
 			{

@@ -1,0 +1,9 @@
+namespace CalvaLio
+{
+    /// <summary>
+    /// One prize a lottery can give.
+    /// </summary>
+    public class Prize
+    {
+    }
+}
