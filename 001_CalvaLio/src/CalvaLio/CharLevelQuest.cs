@@ -7,7 +7,7 @@ namespace CalvaLio
     /// </summary>
     public class CharLevelQuest : Quest
     {
-        public CharLevelQuest(int index, QuestDef questDef, CharacterEntity character, int reqQuantity, int progress = 0) : base(index, questDef, reqQuantity, progress)
+        public CharLevelQuest(int index, DailyQuestDef questDef, CharacterEntity character, int reqQuantity, int progress = 0) : base(index, questDef, reqQuantity, progress)
         {
             Character = character;
         }

@@ -25,5 +25,14 @@ namespace CalvaLio
         {
             get { return CharacterDataContainer.GetCharacterData(CharDataID); }
         }
+
+        /// <summary>The wolf's experience, from which XPandLevelBank works out its level.</summary>
+        public int xp;
+
+        /// <summary>The level a wolf can reach: 10 for a common wolf, 5 more for each rarity above.</summary>
+        public int GetCharacterMaxLevel()
+        {
+            return 10 + 5 * (int)Data.Rarity;
+        }
     }
 }

@@ -75,6 +75,7 @@ namespace CalvaLio
             PlayerPrefs.SetInt(prefix + "data", character.CharDataID);
             PlayerPrefs.SetInt(prefix + "personality", (int)character.Personality);
             PlayerPrefs.SetInt(prefix + "likes", character.likes);
+            PlayerPrefs.SetInt(prefix + "xp", character.xp);
         }
 
         /// <summary>
@@ -93,6 +94,7 @@ namespace CalvaLio
                 string prefix = CHARACTER_PREFIX + idValue + "_";
                 var character = new CharacterEntity(new CharEntityID(idValue), PlayerPrefs.GetInt(prefix + "data"), (Personality)PlayerPrefs.GetInt(prefix + "personality"));
                 character.likes = PlayerPrefs.GetInt(prefix + "likes");
+                character.xp = PlayerPrefs.GetInt(prefix + "xp");
                 characters[character.ID] = character;
             }
             if (characters.Count == 0)

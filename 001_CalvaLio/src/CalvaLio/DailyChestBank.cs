@@ -41,7 +41,7 @@ namespace CalvaLio
         public static QuestChest LoadDailyChest(int completedDailyQuests, int totalDailyQuests)
         {
             bool chestOpened = ObscuredPrefs.GetBool(DAILY_CHEST_OPENED, false);
-            int type = ObscuredPrefs.GetInt(DAILY_CHEST_TYPE, (int)ChestType.DailyChest);
+            int type = ObscuredPrefs.GetInt(DAILY_CHEST_TYPE, (int)ChestType.DAILY_NORMAL);
 
             ChestType chestType = (ChestType)type;
 

@@ -102,6 +102,7 @@ namespace CalvaLio
             QuestPanel qp = qpObj.GetComponent<QuestPanel>();
             qp.transform.SetAsLastSibling();
             qp.SetQuest(quest, xpReward);
+            SpawnInfoButtonIfNeeded(qp, quest);
 
             // daily quests have two buttons: claim or go
             bool isClaim = QuestsModel.IsQuestClaimable(quest.Index);

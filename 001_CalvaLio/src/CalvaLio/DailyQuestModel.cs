@@ -76,6 +76,8 @@ namespace CalvaLio
             if (createNewQuests)
             {
                 // create new quests
+                // The old day's slots (their claimed flags too) are cleared first, as CreateNewDailyQuests does.
+                ClearQuestPrefs();
                 CreateDailyQuests();
             }
             else

@@ -28,5 +28,25 @@ namespace CalvaLio
 
         /// <summary>The free gold (horseshoes) of the daily reward dialog at each player level: 10 more each level.</summary>
         public static readonly int[] HorseshoeDropForLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 100 + 10 * level).ToArray();
+
+        /// <summary>The feeds it takes to finish all of a day's quests at each player level: 10 more each level.</summary>
+        public static readonly int[] FeedCostToFinishDailyQuestsPerLevel = Enumerable.Range(0, MAX_PLAYER_LEVEL + 1).Select(level => 30 + 10 * level).ToArray();
+
+        /// <summary>The player's XP for a claimed daily quest: 20 more each level.</summary>
+        public static int GetXpPerQuest(int level)
+        {
+            return 50 + 20 * level;
+        }
+
+        /// <summary>The feeds a wolf needs from level x to level y: as many for each level up as the level it leaves.</summary>
+        public static int GetNumFeedsToLevelFromXtoY(int x, int y)
+        {
+            int feeds = 0;
+            for (int level = x; level < y; level++)
+            {
+                feeds += level;
+            }
+            return feeds;
+        }
     }
 }

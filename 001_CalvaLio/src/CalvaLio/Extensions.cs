@@ -40,5 +40,13 @@ namespace CalvaLio
             yield return wait;
             action();
         }
+
+        /// <summary>
+        /// The active object with the tag nearest to the transform, or null when there is none.
+        /// </summary>
+        public static GameObject FindClosestGameObjectWithTag(this Transform from, string tag)
+        {
+            return GameObject.FindGameObjectsWithTag(tag).OrderBy(go => Vector3.Distance(from.position, go.transform.position)).FirstOrDefault();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 namespace CalvaLio
@@ -33,6 +34,29 @@ namespace CalvaLio
             {
                 LookAtImmediately(PlayerHorse.transform);
             }
+        }
+
+        private const float MOVE_SECONDS = 1f;
+
+        /// <summary>
+        /// Stops following the wolf and moves over a second to look at the target from the view's offset.
+        /// </summary>
+        public void MoveToLookAt(Transform target)
+        {
+            followingHorse = false;
+            StartCoroutine(MoveTo(target));
+        }
+
+        private IEnumerator MoveTo(Transform target)
+        {
+            Vector3 start = transform.position;
+            for (float t = 0f; t < 1f; t += Time.deltaTime / MOVE_SECONDS)
+            {
+                transform.position = Vector3.Lerp(start, target.position + viewOffset, t);
+                transform.LookAt(target);
+                yield return null;
+            }
+            LookAtImmediately(target);
         }
     }
 }

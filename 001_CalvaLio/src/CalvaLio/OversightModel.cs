@@ -74,5 +74,10 @@ namespace CalvaLio
         {
             earlyFeedbackAsker.FeedbackFinished -= FeedbackFinished;
         }
+
+        public void ShowHorseLevelQuestInfo()
+        {
+            ShowInfo(I2.Loc.LocalizationManager.GetTermTranslation("HorseLevelQuestInfo"));
+        }
     }
 }

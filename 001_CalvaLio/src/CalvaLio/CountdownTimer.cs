@@ -1,0 +1,27 @@
+namespace CalvaLio
+{
+    using System;
+
+    /// <summary>
+    /// Counts down to a moment on the clock.
+    /// </summary>
+    public class CountdownTimer
+    {
+        private readonly DateTime endTime;
+
+        public CountdownTimer(DateTime endTime)
+        {
+            this.endTime = endTime;
+        }
+
+        public TimeSpan TimeLeft
+        {
+            get { return HasFinished() ? TimeSpan.Zero : endTime - TimeProvider.Now(); }
+        }
+
+        public bool HasFinished()
+        {
+            return TimeProvider.TimeHasPassed(endTime);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace CalvaLio
+{
+    using System.Collections.Generic;
+
+    public static class RandomUtility
+    {
+        /// <summary>
+        /// Puts the list in a random order, in place (Fisher-Yates, with the engine's random numbers).
+        /// </summary>
+        public static void Shuffle<T>(IList<T> list)
+        {
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                int j = UnityEngine.Random.Range(0, i + 1);
+                T swap = list[i];
+                list[i] = list[j];
+                list[j] = swap;
+            }
+        }
+    }
+}
