@@ -78,6 +78,7 @@ namespace CalvaLio
         [SerializeField] private BattleSelectionHandler battleSelectionHandler;
         [SerializeField] private BattleArenaResource battleArena;
         [SerializeField] private TurnBasedBattleController battleController;
+        [SerializeField] private DailyQuestController dailyQuestController;
         private AnimalType battledAnimal;
 
         /// <summary>
@@ -113,6 +114,15 @@ namespace CalvaLio
         private void OnBattleCompleted(int winningTeam)
         {
             Debug.Log("Battle against " + battledAnimal + " won by team " + winningTeam);
+            if (winningTeam == 0)
+            {
+                dailyQuestController.FinishedBattle(battledAnimal);
+            }
+        }
+
+        public void ShowHorseLevelQuestInfo()
+        {
+            ShowInfo(I2.Loc.LocalizationManager.GetTermTranslation("HorseLevelQuestInfo"));
         }
     }
 }
