@@ -53,6 +53,7 @@ namespace CalvaLio.Host
             GameObject wolfPrefab = Engine.Prefab("Wolf");
             wolfPrefab.AddComponent<AnimalMovement>();
             wolfPrefab.AddComponent<PhotonView>();
+            wolfPrefab.AddComponent<WolfBody>();
             PlayerSpawner spawner = Create<PlayerSpawner>("Spawner");
             spawner.gameObject.AddComponent<WolfSpawner>().Set("wolfPrefab", wolfPrefab);
             spawner.gameObject.AddComponent<HorsePhotonProperties>();

@@ -28,7 +28,7 @@ namespace CalvaLio
             int playerLevel = oversightModel.PlayerXpBank.PlayerLevel;
             foreach (KeyValuePair<EnvironmentArea, int> levelReq in Area.areaLevelReqsByArea)
             {
-                bool accessible = playerLevel >= levelReq.Value;
+                bool accessible = playerLevel >= levelReq.Value || unlockedAreas.Contains(levelReq.Key);
                 bool known = areaUnlockData.areaAccessibilitiesByArea.TryGetValue(levelReq.Key, out bool wasAccessible);
                 areaUnlockData.areaAccessibilitiesByArea[levelReq.Key] = accessible;
                 if (known && wasAccessible != accessible && AreaAccessibilityChanged != null)
@@ -36,6 +36,17 @@ namespace CalvaLio
                     AreaAccessibilityChanged(levelReq.Key, accessible);
                 }
             }
+        }
+
+        private readonly HashSet<EnvironmentArea> unlockedAreas = new HashSet<EnvironmentArea>();
+
+        /// <summary>
+        /// Opens the area whatever the player's level (the story opens it), for this session.
+        /// </summary>
+        public void UnlockArea(EnvironmentArea area)
+        {
+            unlockedAreas.Add(area);
+            UpdateAccessibilities();
         }
     }
 }

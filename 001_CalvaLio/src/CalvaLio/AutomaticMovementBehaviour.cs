@@ -47,9 +47,8 @@ namespace CalvaLio
             {
                 m_FirstFrameHappened = true;
 
-                // The track binds an AnimalMovement, but the cast here expects a GameObject; a
-                // non-GameObject binding gives null and the GetComponent call then throws.
-                horseMovement = (playerData as GameObject).GetComponent<AnimalMovement>();
+                // The track binds an AnimalMovement; with no binding nothing moves.
+                horseMovement = playerData as AnimalMovement;
 
                 if (horseMovement != null)
                 {

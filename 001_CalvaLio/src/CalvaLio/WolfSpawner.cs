@@ -20,5 +20,22 @@ namespace CalvaLio
             wolf.name = character.Data.Name;
             return wolf.transform;
         }
+
+        private const int ADULT_LEVEL = 6;
+
+        [SerializeField] private GameObject wolfCubPrefab;
+
+        /// <summary>
+        /// A wolf to look at, of the key's character data (named after it): a cub below ADULT_LEVEL,
+        /// else a grown wolf, with the key's personality.
+        /// </summary>
+        public WolfBody SpawnDisplayWolf(ICharModelDataKey modelKey, Transform parent, Vector3 position, Quaternion rotation)
+        {
+            GameObject prefab = modelKey.Level() < ADULT_LEVEL ? wolfCubPrefab : wolfPrefab;
+            WolfBody wolf = Instantiate(prefab, position, rotation, parent).GetComponent<WolfBody>();
+            wolf.name = CharacterDataContainer.GetCharacterData(modelKey.CharID()).Name;
+            wolf.UpdatePersonality(modelKey.Personality());
+            return wolf;
+        }
     }
 }

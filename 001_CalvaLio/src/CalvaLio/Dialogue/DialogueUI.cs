@@ -62,5 +62,10 @@ namespace CalvaLio.Dialogue
                 ConversationFinished(this, EventArgs.Empty);
             }
         }
+
+        public int LineIndex
+        {
+            get { return lineIndex; }
+        }
     }
 }

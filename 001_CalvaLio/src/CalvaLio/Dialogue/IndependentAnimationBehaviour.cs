@@ -49,9 +49,8 @@ namespace CalvaLio.Dialogue
             {
                 m_FirstFrameHappened = true;
 
-                // The cast expects a GameObject binding; any other binding gives null and
-                // GetComponent then throws.
-                animator = (playerData as GameObject).GetComponent<Animator>();
+                // The track binds an Animator; with no binding nothing changes.
+                animator = playerData as Animator;
                 if(animator != null)
                 {
                     if (setParamater)
