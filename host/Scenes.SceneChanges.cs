@@ -44,6 +44,7 @@ namespace CalvaLio.Host
             startScreen.Set("nameInput", nameInput)
                 .Set("newPlayerPanel", newPlayer)
                 .Set("playButton", Button("PlayButton", startScreen.transform, startScreen, "Play").gameObject);
+            BuildStartScreenFacebook(startScreen);
         }
 
         private static void Trans()

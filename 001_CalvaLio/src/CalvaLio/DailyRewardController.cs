@@ -67,7 +67,7 @@ namespace CalvaLio
                     break;
 
                 case DayRewardType.HORSE:
-                    CharacterManager.Instance.AddCharacter(reward.Value, Personality.Alpha);
+                    HabitatController.Instance.AddWolf(reward.Value, Personality.Alpha);
                     break;
             }
             PlayerPrefs.SetInt(NEXT_DAY_KEY, (Today + 1) % calendar.Length);

@@ -41,7 +41,7 @@ namespace CalvaLio
         {
             if (category == PrizeCategory.WOLF)
             {
-                CharacterManager.Instance.AddCharacter(charDataID, Personality.Alpha);
+                HabitatController.Instance.AddWolf(charDataID, Personality.Alpha);
                 return;
             }
             SupplyContainer supplies = SupplyContainer.Instance;
