@@ -175,5 +175,7 @@ namespace UnityEngine
             var local = new Vector3((position.x - Screen.width / 2f) * position.z / f, (position.y - Screen.height / 2f) * position.z / f, position.z);
             return transform.position + transform.TransformDirection(local);
         }
+
+        public float aspect => (float)Screen.width / Screen.height;
     }
 }

@@ -48,5 +48,17 @@ namespace CalvaLio
         {
             return GameObject.FindGameObjectsWithTag(tag).OrderBy(go => Vector3.Distance(from.position, go.transform.position)).FirstOrDefault();
         }
+
+        /// <summary>
+        /// Draws the object's materials (and its children's when asked) in the render queue.
+        /// </summary>
+        public static void ChangeRenderQueue(this GameObject gameObject, int renderQueue, bool includeChildren)
+        {
+            Renderer[] renderers = includeChildren ? gameObject.GetComponentsInChildren<Renderer>(true) : gameObject.GetComponents<Renderer>();
+            foreach (Material material in renderers.SelectMany(renderer => renderer.materials))
+            {
+                material.renderQueue = renderQueue;
+            }
+        }
     }
 }

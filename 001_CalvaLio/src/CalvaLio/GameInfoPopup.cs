@@ -26,6 +26,7 @@ namespace CalvaLio
             // camera.
             mobileTouchCam.enabled = false;
             base.ShowChildren();
+            gameInfoTabSwitcher.Show();
         }
 
         public override void Hide()

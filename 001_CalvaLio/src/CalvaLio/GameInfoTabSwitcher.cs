@@ -43,15 +43,16 @@ namespace CalvaLio
             if (CurrentTabIndex == 0)
             {
                 ShowTabContent(0);
-                // Cards are refreshed before the tab is shown so stale data never appears.
-                characterInfoTab.UpdateCharacterInfoCards();
+                // The first show makes the cards; then they are refreshed so stale data never
+                // appears.
                 characterInfoTab.Show();
+                characterInfoTab.UpdateCharacterInfoCards();
             }
             else
             {
                 ShowTabContent(1);
-                abilityInfoTab.UpdateAbilityInfoCards();
                 abilityInfoTab.Show();
+                abilityInfoTab.UpdateAbilityInfoCards();
             }
 
             base.ShowChildren();

@@ -124,5 +124,7 @@ namespace CalvaLio
         {
             ShowInfo(I2.Loc.LocalizationManager.GetTermTranslation("HorseLevelQuestInfo"));
         }
+
+        public AbilityCardBank abilityCardBank = new AbilityCardBank();
     }
 }
