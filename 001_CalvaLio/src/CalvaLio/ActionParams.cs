@@ -7,7 +7,6 @@ namespace CalvaLio
 	{
 		public BattleEntityController caster;
 		public BattleEntityController[] targets;
-		public BattleEntityTeam casterTeam;
 		public Ability ability;
 		public float damageMultiplier;
 		public bool canPlayQTEs;
@@ -18,7 +17,6 @@ namespace CalvaLio
 		{
 			this.caster = caster;
 			this.targets = targets;
-			this.casterTeam = casterTeam;
 			this.ability = ability;
 			this.damageMultiplier = damageMultiplier;
 			this.canPlayQTEs = canPlayQTEs;

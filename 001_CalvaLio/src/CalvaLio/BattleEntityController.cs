@@ -31,10 +31,10 @@ namespace CalvaLio
 		}
 
 		public IBattleEntityData BattleEntityData { get; private set; }
-		public AbilitySet AbilitySet { get; private set; }
-		public float TotalHealth { get; private set; }
+		public AbilitySet AbilitySet { get { return BattleEntityData.AbilitySet; } }
+		public float TotalHealth { get { return BattleEntityData.Attributes.Health; } }
 		public float CurrentHealth { get; private set; }
-		public float RecoveryTime { get; private set; }
+		public float RecoveryTime { get { return BattleEntityData.Attributes.RecoveryTime; } }
 		public bool Shielded { get; private set; }
 
 		/// <summary>
@@ -45,17 +45,13 @@ namespace CalvaLio
 		public BattleTimer AttackTimer { get; } = new BattleTimer();
 
 		/// <summary>
-		/// A fighter from the prefab at the path, with the data's abilities and attributes as they
-		/// are now.
+		/// A fighter from the prefab at the path, at the full health of the data's attributes.
 		/// </summary>
 		public static BattleEntityController Spawn(string prefabPath, IBattleEntityData data, Vector3 position, Quaternion rotation)
 		{
 			BattleEntityController battleEntity = Instantiate(Resources.Load<GameObject>(prefabPath), position, rotation).GetComponent<BattleEntityController>();
 			battleEntity.BattleEntityData = data;
-			battleEntity.AbilitySet = data.AbilitySet;
-			battleEntity.TotalHealth = data.Attributes.Health;
 			battleEntity.CurrentHealth = data.Attributes.Health;
-			battleEntity.RecoveryTime = data.Attributes.RecoveryTime;
 			return battleEntity;
 		}
 
