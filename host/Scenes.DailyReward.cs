@@ -32,10 +32,7 @@ namespace CalvaLio.Host
             dialog.gemAmount = Create<UILabel>("Gem Drop", dialog.transform);
             Button("Claim", dialog.transform, dialog, "Claim");
             Button("Close Daily Reward", dialog.transform, dialog, "Hide");
-            foreach (Transform child in dialog.transform)
-            {
-                child.gameObject.SetActive(false);
-            }
+            HidePanelChildren(dialog.transform);
         }
 
         private static Supply CreateSupply(CurrencyName currency, Transform supplies)

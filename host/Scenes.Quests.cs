@@ -13,6 +13,7 @@ namespace CalvaLio.Host
         private static void BuildQuests()
         {
             Transform uiRoot = GameObject.Find("UI Root").transform;
+            OversightModel model = Object.FindObjectOfType<OversightModel>();
             GameObject panel = Engine.Prefab("Quest Panel");
             QuestPanel questPanel = panel.AddComponent<QuestPanel>()
                 .Set("descriptionLabel", Create<UILabel>("Quest Description", panel.transform).gameObject.AddComponent<DynamicLocalizedUILabel>())
@@ -29,10 +30,7 @@ namespace CalvaLio.Host
             ui.Set("chestProgressLabel", Create<UILabel>("Chest Progress", ui.transform)).Set("countdownLabel", Create<UILabel>("Quest Countdown", ui.transform));
             Button("Open Chest", ui.transform, ui, "OpenDailyChest");
             Button("Close Quests", ui.transform, ui, "Hide");
-            foreach (Transform child in ui.transform)
-            {
-                child.gameObject.SetActive(false);
-            }
+            HidePanelChildren(ui.transform);
 
             UIButton openButton = Button("Open Quests", uiRoot, ui, "Show");
             GameObject notification = Create("Quest Notification", openButton.transform);
@@ -41,11 +39,11 @@ namespace CalvaLio.Host
 
             DailyQuestController controller = ui.gameObject.AddComponent<DailyQuestController>()
                 .Set("questsUI", ui).Set("questPanelPrefab", panel).Set("infoButtonPrefab", infoButton)
-                .Set("infoButtonSpawnPos", new Vector3(150f, 0f, 0f)).Set("oversightModel", Object.FindObjectOfType<OversightModel>())
+                .Set("infoButtonSpawnPos", new Vector3(150f, 0f, 0f)).Set("oversightModel", model)
                 .Set("chestController", Create<ChestController>("Chest")).Set("mainUI", Object.FindObjectOfType<MainSceneUIManager>())
                 .Set("mainViewNav", Object.FindObjectOfType<MainViewNavigator>()).Set("questNotifier", notifier);
             notifier.Set("questController", controller);
-            Object.FindObjectOfType<OversightModel>().Set("dailyQuestController", controller);
+            model.Set("dailyQuestController", controller);
         }
     }
 }

@@ -15,6 +15,8 @@ namespace CalvaLio
         [SerializeField] private OversightModel oversightModel;
         #endregion
 
+        private readonly HashSet<EnvironmentArea> unlockedAreas = new HashSet<EnvironmentArea>();
+
         public event Action<EnvironmentArea, bool> AreaAccessibilityChanged;
 
         private void Awake()
@@ -37,8 +39,6 @@ namespace CalvaLio
                 }
             }
         }
-
-        private readonly HashSet<EnvironmentArea> unlockedAreas = new HashSet<EnvironmentArea>();
 
         /// <summary>
         /// Opens the area whatever the player's level (the story opens it), for this session.

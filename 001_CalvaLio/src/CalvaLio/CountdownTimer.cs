@@ -2,9 +2,6 @@ namespace CalvaLio
 {
     using System;
 
-    /// <summary>
-    /// Counts down to a moment on the clock.
-    /// </summary>
     public class CountdownTimer
     {
         private readonly DateTime endTime;

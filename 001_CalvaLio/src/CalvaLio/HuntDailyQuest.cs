@@ -1,8 +1,5 @@
 namespace CalvaLio
 {
-    /// <summary>
-    /// A daily quest to hunt reqQuantity prey of one kind.
-    /// </summary>
     public class HuntDailyQuest : Quest
     {
         public HuntDailyQuest(int index, PreyType prey, int reqQuantity, int progress = 0)

@@ -1,8 +1,5 @@
 namespace CalvaLio
 {
-    /// <summary>
-    /// The games promoted on the menu's more games tab.
-    /// </summary>
     public static class MoreGamesData
     {
         public static readonly GamePromoInfo[] Games =

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace CalvaLio
 {
-    /// <summary>
-    /// A set of tabs of which one shows its content.
-    /// </summary>
     public class TabUI : MonoBehaviour
     {
         #region Serialized Fields
