@@ -14,7 +14,7 @@ namespace CalvaLio.Tests
 
         private OversightModel LoadBattleScene()
         {
-            Engine.LoadScene("MainScene");
+            LoadMainScene();
             arena = Object.FindObjectOfType<BattleArenaResource>();
             controller = Object.FindObjectOfType<TurnBasedBattleController>();
             Object.FindObjectOfType<PlayerActionSelectionHandler>().SelectionFinished += selections.Add;

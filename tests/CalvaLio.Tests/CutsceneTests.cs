@@ -22,8 +22,7 @@ namespace CalvaLio.Tests
         /// <summary>Loads the main scene and plays a cutscene of the timeline, the conversations and the characters.</summary>
         private static void Play(TimelineAsset timeline, Conversation[] dialogue, params Chars[] characters)
         {
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
             Controller.PlayCutscene(Scenes.NewCutscene(timeline, dialogue, characters));
         }
 
@@ -43,8 +42,7 @@ namespace CalvaLio.Tests
         [Fact]
         public void TheStoryBoardPlaysItsCutsceneLineByLineWaitingAtALinesEndUntilThePlayerGoesOn()
         {
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
             int started = 0;
             UnityEngine.Object.FindObjectOfType<StoryBoardState>().StoryboardStarted += () => started++;
             Commands.Run("send StoryBoard EnterState");

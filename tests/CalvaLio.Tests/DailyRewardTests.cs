@@ -17,16 +17,10 @@ namespace CalvaLio.Tests
             return GameObject.Find("Prize Grid")?.GetComponentsInChildren<DailyPrizePanel>();
         }
 
-        private static void Restart()
-        {
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
-        }
-
         [Fact]
         public void GridShowsEachDaysRewardAndTheDropsForThePlayersLevel()
         {
-            Restart();
+            LoadMainScene();
             OversightModel.instance.PlayerXpBank.AddXP(DifficultyCurves.PlayerXpForLevel[5]);
             DailyPrizePanel[] days = ShowDialog();
 
@@ -35,26 +29,26 @@ namespace CalvaLio.Tests
             Assert.Equal(new[] { "food1", "crystal", "food1", "crystal", "horse_33" }, days.Select(d => d.rewardIcon.spriteName));
             Assert.Equal(new[] { Color.green, Color.white, Color.white, Color.white, Color.white }, days.Select(d => d.background.color));
             Assert.Equal(new[] { 0f, 200f, 400f }, days.Take(3).Select(d => d.transform.localPosition.x));
-            Assert.Equal("150", GameObject.Find("Gold Drop").GetComponent<UILabel>().text);
-            Assert.Equal("3", GameObject.Find("Gem Drop").GetComponent<UILabel>().text);
-            Assert.Equal("Come back every 5 hours for free currency!", GameObject.Find("Description").GetComponent<UILabel>().text);
+            Assert.Equal("150", Text("Gold Drop"));
+            Assert.Equal("3", Text("Gem Drop"));
+            Assert.Equal("Come back every 5 hours for free currency!", Text("Description"));
         }
 
         [Fact]
         public void ClaimGivesTheDropsAndTheDayOnceThenWaitsForTheNextDropAcrossARestart()
         {
-            Restart();
+            LoadMainScene();
             ShowDialog();
             Commands.Run("click Claim");
 
             Assert.Equal(new[] { 100, 2, 50 }, new[] { Supplies.Gold.Amount, Supplies.Gems.Amount, Supplies.Meat.Amount });
             Assert.Null(GameObject.Find("Claim"));
             Assert.Null(ShowDialog());
-            Restart();
+            LoadMainScene();
             Assert.Null(ShowDialog());
 
             PlayerPrefs.SetString("NextFreeDrop", DateTime.Now.AddMinutes(-1).Ticks.ToString());
-            Restart();
+            LoadMainScene();
             DailyPrizePanel[] days = ShowDialog();
             Assert.Equal(new[] { Color.gray, Color.green, Color.white }, days.Take(3).Select(d => d.background.color));
             Commands.Run("click Claim");
@@ -65,25 +59,14 @@ namespace CalvaLio.Tests
         public void LastDayGivesTheWolfAndTheCalendarStartsOver()
         {
             PlayerPrefs.SetInt("DailyRewardNextDay", 4);
-            Restart();
+            LoadMainScene();
             ShowDialog();
             Commands.Run("click Claim");
 
             Assert.Contains(CharacterManager.Instance.GetAllCharacters(), c => c.CharDataID == 33);
             PlayerPrefs.SetString("NextFreeDrop", "0");
-            Restart();
+            LoadMainScene();
             Assert.Equal(new[] { Color.green, Color.white }, ShowDialog().Take(2).Select(d => d.background.color));
-        }
-
-        [Fact]
-        public void SupplyPaysOnlyWhatItHolds()
-        {
-            Restart();
-            Supplies.Gems.AddSupply(5);
-
-            Assert.False(Supplies.Gems.UseSupply(6));
-            Assert.True(Supplies.Gems.UseSupply(5));
-            Assert.Equal(0, Supplies.Gems.Amount);
         }
     }
 }

@@ -11,19 +11,12 @@ namespace CalvaLio.Tests
 {
     public class FacebookTests : EngineTest
     {
-        private readonly List<string> log = new List<string>();
         private readonly List<string> activity = new List<string>();
-
-        public FacebookTests()
-        {
-            Application.logMessageReceived += (text, trace, type) => log.Add(text);
-        }
 
         private FacebookController Restart(bool over13)
         {
             PlayerPrefsX.SetBool("PlayerOver13", over13);
-            Engine.LoadScene("MainScene");
-            Frames(2);
+            LoadMainScene(2);
             var fb = Object.FindObjectOfType<FacebookController>();
             fb.FacebookActivityStarted += () => activity.Add("started");
             fb.FacebookActivityEnded += () => activity.Add("ended");
@@ -37,7 +30,7 @@ namespace CalvaLio.Tests
         public void LoginIsRefusedUnder13AndOver13SucceedsWhileTheGameWaitsAndTheFirstLoginIsRememberedAndLoggedOnce()
         {
             Restart(false).FBLogin();
-            Assert.Equal("This function is not available for under thirteens.", GameObject.Find("Info").GetComponent<UILabel>().text);
+            Assert.Equal("This function is not available for under thirteens.", Text("Info"));
             Assert.Equal(0, Logged("FB.LogIn"));
 
             FacebookController fb = Restart(true);

@@ -8,10 +8,6 @@ namespace CalvaLio.Tests
 {
     public class GameInfoTests : EngineTest
     {
-        private static string Label(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
-
-        private static bool Shown(string name) => GameObject.Find(name) != null;
-
         private static InfoCard[] Cards(string grid) => GameObject.Find(grid).GetComponentsInChildren<InfoCard>();
 
         private static string[] CardTexts(string grid, string part) => Cards(grid).Select(c => c.transform.Find(part)).Select(t => t.gameObject.activeSelf ? t.GetComponent<UILabel>()?.text ?? "on" : "off").ToArray();
@@ -20,8 +16,7 @@ namespace CalvaLio.Tests
         private static void OpenPopup()
         {
             CharacterManager.Instance.AddCharacter(25, Personality.Omega);
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
             Commands.Run("send GameInfoPopup Show");
             Engine.Run(0.5f);
         }
@@ -35,11 +30,12 @@ namespace CalvaLio.Tests
             Assert.Equal(new[] { "Midnight", "Antler Wolf", "Chronos", "Freki", "Winged Wolf" }, CardTexts("Wolf Grid", "Name"));
             Assert.Equal(new[] { "off", "on", "on", "on", "on" }, CardTexts("Wolf Grid", "Grey"));
             Assert.Equal("Hero", CardTexts("Wolf Grid", "Rarity")[3]);
+            Assert.Equal(Color.red, Cards("Wolf Grid")[3].transform.Find("Rarity").GetComponent<UILabel>().color);
 
             Commands.Run("click wolf_freki");
 
             Assert.Equal(new[] { "off", "off", "off", "on", "off" }, CardTexts("Wolf Grid", "Selected"));
-            Assert.Equal("Freki", Label("Wolf Name"));
+            Assert.Equal("Freki", Text("Wolf Name"));
             Assert.Equal("rarity_hero", GameObject.Find("Wolf Rarity").GetComponent<UISprite>().spriteName);
             Assert.Equal(new[] { "ability_claw", "ability_fireray" }, new[] { 0, 1 }.Select(i => GameObject.Find("Wolf Ability " + i).GetComponent<UISprite>().spriteName));
             Engine.Frame();
@@ -76,9 +72,9 @@ namespace CalvaLio.Tests
             Assert.Equal(new[] { "", "1", "0", "1" }, new[] { Abilities.ClawAttack, Abilities.FrostBreath, Abilities.FireBreath, Abilities.Heal }.Select(a => counts[(int)a]));
             Assert.Equal(new[] { "off", "off", "on", "off" }, new[] { Abilities.ClawAttack, Abilities.FrostBreath, Abilities.FireBreath, Abilities.Heal }.Select(a => grey[(int)a]));
             Assert.Equal("off", CardTexts("Ability Grid", "Rarity")[0]);
-            Assert.Equal("Claw Attack", Label("Ability Name"));
+            Assert.Equal("Claw Attack", Text("Ability Name"));
 
-            string Describe() => string.Join("|", new[] { "Ability Range", "Ability Personality", "Level Description 0", "Level Description 2" }.Select(Label));
+            string Describe() => string.Join("|", new[] { "Ability Range", "Ability Personality", "Level Description 0", "Level Description 2" }.Select(Text));
             Commands.Run("click ability_fireray");
             Assert.Equal("Damage: 12-18|Personality: Any|Level 1 of 3: strikes one enemy|Level 3 of 3: strikes one enemy", Describe());
             Commands.Run("click ability_heal");
@@ -112,7 +108,7 @@ namespace CalvaLio.Tests
             Assert.False(clone == null);
             Engine.Run(0.25f);
             Assert.True(clone == null);
-            Assert.Equal("Healing: 10-20", Label("Ability Range"));
+            Assert.Equal("Healing: 10-20", Text("Ability Range"));
             Assert.False(Object.FindObjectOfType<MobileTouchCamera>().enabled);
         }
     }

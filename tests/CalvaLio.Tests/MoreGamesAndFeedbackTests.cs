@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using CalvaLio.Host;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -10,22 +9,12 @@ namespace CalvaLio.Tests
 {
     public class MoreGamesAndFeedbackTests : EngineTest
     {
-        private static void Restart()
-        {
-            Engine.LoadScene("MainScene");
-            Frames(2);
-        }
-
-        private static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
-
         [Fact]
         public void MoreGamesButtonOpensTheMenuOnThePromoTabWhoseGridHoldsAPanelPerGame()
         {
-            Restart();
+            LoadMainScene(2);
             Commands.Run("click More Games");
             Transform grid = GameObject.Find("Games Grid").transform;
-            var log = new List<string>();
-            Application.logMessageReceived += (text, trace, type) => log.Add(text);
             Commands.Run("click Game Promo(Clone)");
 
             Assert.Null(GameObject.Find("Settings Tab"));
@@ -42,23 +31,23 @@ namespace CalvaLio.Tests
         [Fact]
         public void QuestionWaitsForTheNextDayAndStaysUntilNoAnswersIt()
         {
-            Restart();
-            Restart();
+            LoadMainScene(2);
+            LoadMainScene(2);
             Assert.Null(GameObject.Find("Dialog1(Clone)"));
 
             ObscuredPrefs.SetString("DateStartedPlaying", DateTime.Now.Date.AddDays(-1).ToString("G"));
-            Restart();
+            LoadMainScene(2);
             Assert.Equal("Are you enjoying the game?", Text("Body"));
             Commands.Run("click Dialog Close");
             Assert.Null(GameObject.Find("Body"));
-            Restart();
+            LoadMainScene(2);
             Commands.Run("click Dialog Button1");
 
             Assert.Equal("Please send us an email and tell us what we can do better.", Text("Body"));
             Assert.Equal("Ok", Text("Label"));
             Commands.Run("click Dialog Button1");
             Assert.Null(GameObject.Find("Body"));
-            Restart();
+            LoadMainScene(2);
             Assert.Null(GameObject.Find("Dialog1(Clone)"));
         }
 
@@ -66,11 +55,11 @@ namespace CalvaLio.Tests
         public void YesShowsTheRatingPanelWhoseClosingGivesTheFoodAndAnswersIt()
         {
             ObscuredPrefs.SetString("DateStartedPlaying", DateTime.Now.Date.AddDays(-1).ToString("G"));
-            Restart();
+            LoadMainScene(2);
             Commands.Run("click Dialog Button2");
             Assert.NotNull(GameObject.Find("Won Particles(Clone)"));
             Engine.Run(1.1f);
-            Restart();
+            LoadMainScene(2);
             Commands.Run("click Dialog Button2");
             Engine.Run(1.1f);
             Commands.Run("click Close Rate Us");
@@ -78,7 +67,7 @@ namespace CalvaLio.Tests
             Assert.Equal(300, SupplyContainer.Instance.Meat.Amount);
             Assert.Null(GameObject.Find("Won Particles(Clone)"));
             Assert.Null(GameObject.Find("Close Rate Us"));
-            Restart();
+            LoadMainScene(2);
             Assert.Null(GameObject.Find("Dialog1(Clone)"));
         }
     }

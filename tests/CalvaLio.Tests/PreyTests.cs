@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,8 +9,7 @@ namespace CalvaLio.Tests
     {
         private static AreaPreyActivityController LoadScene()
         {
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
             PhotonNetwork.CreateRoom("Den");
             PlayerSpawner.Instance.PlayerHorse.transform.position = new Vector3(0f, 0f, 20f);
             return GameObject.Find("Prey").GetComponent<AreaPreyActivityController>();
@@ -21,18 +19,6 @@ namespace CalvaLio.Tests
         {
             return UnityEngine.Object.FindObjectsOfType<AnimalPrey>()
                 .Where(p => p.name == kind + "(Clone)" && (float.IsNaN(routeX) || p.transform.position.x == routeX)).ToArray();
-        }
-
-        /// <summary>Runs frames until the condition holds (failing after the limit); returns the seconds taken.</summary>
-        private static float RunUntil(Func<bool> condition, float limit)
-        {
-            float start = Time.time;
-            while (!condition())
-            {
-                Assert.True(Time.time - start < limit, "condition not met in " + limit + " s");
-                Engine.Frame();
-            }
-            return Time.time - start;
         }
 
         [Fact]

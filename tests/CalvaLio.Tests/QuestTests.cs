@@ -20,16 +20,13 @@ namespace CalvaLio.Tests
                 new PlayerXpBank().AddXP(DifficultyCurves.PlayerXpForLevel[level]);
             }
             CharacterManager.Instance.ClearCachedCharacterData();
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
             Commands.Run("click Open Quests");
         }
 
         private static QuestPanel[] Panels() => GameObject.Find("Quest Grid").GetComponentsInChildren<QuestPanel>();
 
         private static string[] Texts() => Panels().Select(p => string.Join("|", p.GetComponentsInChildren<UILabel>().Select(l => l.text))).ToArray();
-
-        private static string Label(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
         private static void ExpireTimer() => PlayerPrefs.SetString("DailyQuestExpiry", DateTime.Now.AddMinutes(-1).Ticks.ToString());
 
@@ -53,8 +50,8 @@ namespace CalvaLio.Tests
             Assert.Equal(new[] { "Hunt 5 Rabbit|0/5|+130 XP", "Hunt 5 Sheep|0/5|+130 XP", "Level Midnight up 5 times|0/5|+130 XP" },
                 quests.Where(q => !q.StartsWith("Win")).OrderBy(q => q));
             Assert.Equal(new[] { "Bull", "GrisslyBear" }, quests.Where(q => q.StartsWith("Win")).Select(q => q.Split('|')[0].Split(' ').Last()).OrderBy(a => a));
-            Assert.Equal("0/5", Label("Chest Progress"));
-            Assert.StartsWith("23:59:", Label("Quest Countdown"));
+            Assert.Equal("0/5", Text("Chest Progress"));
+            Assert.StartsWith("23:59:", Text("Quest Countdown"));
 
             Start();
             Assert.Equal(quests, Texts());
@@ -66,12 +63,12 @@ namespace CalvaLio.Tests
             Start(2);
             Model.CheckQuantityMet(Model.GetCurrentUnclaimedQuests()[0], 100);
             Commands.Run("click ClaimButton");
-            Assert.Equal("1/4", Label("Chest Progress"));
+            Assert.Equal("1/4", Text("Chest Progress"));
 
             ExpireTimer();
             Start();
             Assert.Equal(4, Panels().Length);
-            Assert.Equal("0/4", Label("Chest Progress"));
+            Assert.Equal("0/4", Text("Chest Progress"));
 
             CompleteAndClaimAll();
             Assert.Empty(Panels());
@@ -79,15 +76,15 @@ namespace CalvaLio.Tests
             Start();
             Engine.Run(1f);
             Assert.Empty(Panels());
-            Assert.Equal("1/1", Label("Chest Progress"));
-            Assert.Equal("", Label("Quest Countdown"));
+            Assert.Equal("1/1", Text("Chest Progress"));
+            Assert.Equal("", Text("Quest Countdown"));
 
             Commands.Run("click Open Chest");
             Engine.Run(0.6f);
             Commands.Run("click Open Quests");
             Assert.Equal(4, Panels().Length);
-            Assert.Equal("0/4", Label("Chest Progress"));
-            Assert.StartsWith("23:59:", Label("Quest Countdown"));
+            Assert.Equal("0/4", Text("Chest Progress"));
+            Assert.StartsWith("23:59:", Text("Quest Countdown"));
         }
 
         [Fact]
@@ -114,17 +111,17 @@ namespace CalvaLio.Tests
             Commands.Run("click ClaimButton");
             Assert.Equal(xp + DifficultyCurves.GetXpPerQuest(2), xpBank.XP);
             Assert.Equal(3, Panels().Length);
-            Assert.Equal("1/4", Label("Chest Progress"));
+            Assert.Equal("1/4", Text("Chest Progress"));
 
             CompleteAndClaimAll();
-            Assert.Equal("4/4", Label("Chest Progress"));
+            Assert.Equal("4/4", Text("Chest Progress"));
             SupplyContainer supplies = SupplyContainer.Instance;
             Func<int> riches = () => supplies.Gold.Amount + supplies.Gems.Amount + supplies.Meat.Amount + CharacterManager.Instance.GetAllCharacters().Count;
             int before = riches();
             Commands.Run("click Open Chest");
             int after = riches();
             Assert.True(after > before);
-            Assert.StartsWith("You found: ", Label("Info"));
+            Assert.StartsWith("You found: ", Text("Info"));
             Assert.Null(GameObject.Find("Quest Grid"));
 
             Start();
@@ -147,7 +144,7 @@ namespace CalvaLio.Tests
 
             Commands.Run("click Open Quests");
             Commands.Run("click Info Button(Clone)");
-            Assert.Equal("Feed your wolf to level it up.", Label("Info"));
+            Assert.Equal("Feed your wolf to level it up.", Text("Info"));
         }
 
         [Fact]

@@ -12,11 +12,8 @@ namespace CalvaLio.Tests
         private static void LoadRoom(bool over13)
         {
             PlayerPrefsX.SetBool("PlayerOver13", over13);
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
         }
-
-        private static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
         private static string Send(string text) => Chat.Instance.SendChatMessage(text);
 
@@ -42,14 +39,12 @@ namespace CalvaLio.Tests
             LoadRoom(true);
             foreach (string length in new[] { "15 minutes", "45 minutes", "2 hours", "1 days", "4 days", "4 days" })
             {
-                Assert.EndsWith(" banned from chatting for " + length, Send("oh shit"));
-                Engine.LoadScene("MainScene");
-                Engine.Frame();
+                Assert.EndsWith(" banned from chatting for " + length, Send("oh Shit"));
+                LoadMainScene();
                 Assert.StartsWith("You are currently banned from chatting for ", Send("hello"));
 
                 ObscuredPrefs.SetString("ChatBanLiftTime", DateTime.Now.AddSeconds(-1).ToString("G"));
-                Engine.LoadScene("MainScene");
-                Engine.Frame();
+                LoadMainScene();
                 Assert.Equal(Chat.NO_INFO_MESSAGE, Send("hello"));
                 Assert.Equal("Player: hello", Log().Last());
             }
@@ -72,15 +67,17 @@ namespace CalvaLio.Tests
         }
 
         [Fact]
-        public void PreviewStopsAtThreeLinesAndHidesAndShowsAgain()
+        public void LogKeepsTwentyAndThePreviewStopsAtThreeLinesAndHidesAndShowsAgain()
         {
             LoadRoom(true);
             UILabel preview = GameObject.Find("Latest Messages").GetComponent<UILabel>();
-            for (int i = 1; i <= 5; i++)
+            for (int i = 1; i <= 21; i++)
             {
                 Send("m" + i);
             }
-            Assert.Equal("Player: m3\nPlayer: m4\nPlayer: m5", preview.processedText);
+            Assert.Equal("Player: m19\nPlayer: m20\nPlayer: m21", preview.processedText);
+            Assert.Equal(20, Log().Length);
+            Assert.Equal("Player: m2", Log()[0]);
             Send("wolves run over the green hills and down to the river in the night");
             Assert.Equal(3, preview.processedText.Split('\n').Length);
             Assert.StartsWith("Player: wolves", preview.processedText);
@@ -155,9 +152,11 @@ namespace CalvaLio.Tests
             Assert.Equal(new Vector3(3f, 0f, 3f), spawner.PlayerHorse.transform.position);
             Assert.Equal(14, PhotonNetwork.player.CustomProperties[HorsePhotonProperties.CURRENT_WOLF_PROPERTY_KEY]);
 
-            Engine.LoadScene("MainScene");
-            Engine.Frame();
+            LoadMainScene();
             Assert.Equal("AntlerWolf", PlayerSpawner.Instance.PlayerHorse.name);
+
+            PlayerSpawner.Instance.OnFailedToConnectToPhoton(DisconnectCause.ExceptionOnConnect);
+            Assert.True(PhotonNetwork.offlineMode);
         }
     }
 }

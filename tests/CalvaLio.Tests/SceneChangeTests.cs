@@ -1,4 +1,3 @@
-using System;
 using CalvaLio.Host;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -10,15 +9,6 @@ namespace CalvaLio.Tests
     public class SceneChangeTests : EngineTest
     {
         private static string Scene => SceneManager.GetActiveScene().name;
-
-        private static void RunUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++)
-            {
-                Engine.Frame();
-            }
-            Assert.True(done());
-        }
 
         [Fact]
         public void NewPlayerGoesFromInitThroughTheStartScreenAndTransIntoAMainRoom()

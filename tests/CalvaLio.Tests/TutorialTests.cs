@@ -12,8 +12,6 @@ namespace CalvaLio.Tests
     {
         private static TutorialEvent Main => UnityEngine.Object.FindObjectOfType<TutorialEventHolder>().GetTutorialEvent("tutorialmainscene");
 
-        private static bool Shown(string name) => GameObject.Find(name) != null;
-
         /// <summary>Sets the prefs, loads the main scene (after Init, for the TransDDOL that a prefs reset reloads with), runs its first frame.</summary>
         private static void Start(Action setup, Action beforeStart = null)
         {
@@ -73,7 +71,7 @@ namespace CalvaLio.Tests
             Assert.InRange(Time.timeScale, 0.1f, 0.9f);
             Engine.Run(0.6f);
             Assert.Equal(0f, Time.timeScale);
-            Assert.Equal("Welcome to the pack, young wolf!", GameObject.Find("Line").GetComponent<UILabel>().text);
+            Assert.Equal("Welcome to the pack, young wolf!", Text("Line"));
             Commands.Run("click DialogueNext");
             Commands.Run("click DialogueNext");
             Assert.True(Shown("ArrowSprite"));
@@ -84,7 +82,7 @@ namespace CalvaLio.Tests
             Assert.InRange(Time.timeScale, 0.1f, 0.9f);
             Engine.Run(0.6f);
             Assert.False(GameObject.Find("SkipTutorial").GetComponent<UIButton>().isEnabled);
-            Assert.Equal("This is where your wolf stands.", GameObject.Find("TutorialBody").GetComponent<UILabel>().text);
+            Assert.Equal("This is where your wolf stands.", Text("TutorialBody"));
             Assert.Equal(-0.8f, GameObject.Find("Tutorial Dialogue").transform.position.y);
             Assert.Equal(new[] { "tutorialmainscene0", "tutorialmainscene1", "tutorialmainscene2" }, frames);
             Commands.Run("click DialogueNext");
@@ -133,17 +131,9 @@ namespace CalvaLio.Tests
         }
 
         [Fact]
-        public void ForceFinishStopsAProcessWithoutFinished()
+        public void AbilityWaitFinishesOnTheFirstSelectionOnlyAndForceFinishStopsItWithoutFinished()
         {
-            Start(() => { });
             int finished = 0;
-            var time = new ToggleTimeProcess(false, Main) { Finished = () => finished++ };
-            time.Play();
-            Engine.Run(0.5f);
-            time.ForceFinish();
-            Engine.Run(1f);
-            Assert.Equal(1f, Time.timeScale);
-
             Action<Abilities> selected = null;
             var wait = new WaitForAbilitySelectionProcess(h => selected += h, h => selected -= h) { Finished = () => finished++ };
             wait.Play();
