@@ -8,14 +8,10 @@ namespace CalvaLio
     /// </summary>
     public class ButtonChecks : MonoBehaviour
     {
-        private bool buttonDisabled;
-
         public bool disableButton
         {
-            get { return buttonDisabled; }
             set
             {
-                buttonDisabled = value;
                 foreach (UIButton button in GetComponentsInChildren<UIButton>(true))
                 {
                     button.isEnabled = !value;

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Linq;
 using I2.Loc;
 using UnityEngine;
 
@@ -42,7 +42,7 @@ namespace CalvaLio
 
         public void SetTextFromTerm(ITermWithParameters termWithParameters)
         {
-            SetTextFromTerm(new List<LocalizationParamsManager.ParamValue>(termWithParameters.paramValue).ToArray(), termWithParameters.term);
+            SetTextFromTerm(termWithParameters.paramValue.ToArray(), termWithParameters.term);
         }
 
         public void SetTextFromTerm(LocalizationParamsManager.ParamValue paramValue, string term)

@@ -36,10 +36,7 @@ namespace CalvaLio
         /// </summary>
         public void ChangeView(ViewNames viewName, bool playSound = true)
         {
-            if (CurrentView != null)
-            {
-                CurrentView.Hide();
-            }
+            CurrentView.Hide();
             CurrentView = GetView(viewName);
             CurrentView.Show();
             if (playSound)
@@ -61,10 +58,7 @@ namespace CalvaLio
                 }
             }
             CurrentView = GetView(ViewNames.Main);
-            if (CurrentView != null)
-            {
-                CurrentView.Show();
-            }
+            CurrentView.Show();
         }
     }
 }

@@ -9,6 +9,8 @@ namespace CalvaLio
     /// </summary>
     public class MainViewNavigator : MonoBehaviour
     {
+        private const float MOVE_SECONDS = 1f;
+
         #region Serialized Fields
         [SerializeField] private Vector3 viewOffset = new Vector3(0f, 10f, -10f);
         #endregion
@@ -35,8 +37,6 @@ namespace CalvaLio
                 LookAtImmediately(PlayerHorse.transform);
             }
         }
-
-        private const float MOVE_SECONDS = 1f;
 
         /// <summary>
         /// Stops following the wolf and moves over a second to look at the target from the view's offset.

@@ -14,6 +14,18 @@ namespace CalvaLio
 
         public static OversightModel instance;
 
+        public EarlyFeedbackAsker earlyFeedbackAsker;
+        public AbilityCardBank abilityCardBank = new AbilityCardBank();
+
+        #region Serialized Fields
+        [SerializeField] private BattleSelectionHandler battleSelectionHandler;
+        [SerializeField] private BattleArenaResource battleArena;
+        [SerializeField] private TurnBasedBattleController battleController;
+        [SerializeField] private DailyQuestController dailyQuestController;
+        #endregion
+
+        private AnimalType battledAnimal;
+
         public PlayerXpBank PlayerXpBank { get; private set; } = new PlayerXpBank();
 
         public Transform CurrentWolfTransform { get; private set; }
@@ -54,8 +66,6 @@ namespace CalvaLio
             PlayerPrefsUtility.ClearPlayerPrefs();
         }
 
-        public EarlyFeedbackAsker earlyFeedbackAsker;
-
         /// <summary>
         /// Waits a frame, so the asker has read its saved state in its own Start, then asks for
         /// feedback when the asker says it is time.
@@ -74,12 +84,6 @@ namespace CalvaLio
         {
             earlyFeedbackAsker.FeedbackFinished -= FeedbackFinished;
         }
-
-        [SerializeField] private BattleSelectionHandler battleSelectionHandler;
-        [SerializeField] private BattleArenaResource battleArena;
-        [SerializeField] private TurnBasedBattleController battleController;
-        [SerializeField] private DailyQuestController dailyQuestController;
-        private AnimalType battledAnimal;
 
         /// <summary>
         /// Picks one of the player's wolves (by its ID) for the battle, or drops it when picked
@@ -124,7 +128,5 @@ namespace CalvaLio
         {
             ShowInfo(I2.Loc.LocalizationManager.GetTermTranslation("HorseLevelQuestInfo"));
         }
-
-        public AbilityCardBank abilityCardBank = new AbilityCardBank();
     }
 }

@@ -10,10 +10,12 @@ namespace CalvaLio
     {
         public static SoundManager Instance;
 
-        public AudioClip forwardButton;
-        public AudioClip backButton;
-        public AudioClip levelUp;
-        public AudioClip gainXP;
+        #region Serialized Fields
+        [SerializeField] private AudioClip forwardButton;
+        [SerializeField] private AudioClip backButton;
+        [SerializeField] private AudioClip levelUp;
+        [SerializeField] private AudioClip gainXP;
+        #endregion
 
         private void Awake()
         {

@@ -3,9 +3,6 @@ using I2.Loc;
 
 namespace CalvaLio
 {
-    /// <summary>
-    /// A term with the parameter values to put into its translation.
-    /// </summary>
     public class TermWithParameters : ITermWithParameters
     {
         public TermWithParameters(string key, IList<LocalizationParamsManager.ParamValue> parameters)

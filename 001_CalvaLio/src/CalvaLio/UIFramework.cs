@@ -5,8 +5,7 @@ using UnityEngine;
 namespace CalvaLio
 {
     /// <summary>
-    /// Moves UI panels in (shown, fading in where they have a TweenAlpha) and out (hidden), and
-    /// shows notices to the player on the info label.
+    /// Moves UI panels in (shown) and out (hidden), and shows notices to the player on the info label.
     /// </summary>
     public class UIFramework : MonoBehaviour
     {
@@ -23,21 +22,13 @@ namespace CalvaLio
         public void ShowInfo(string text)
         {
             Debug.Log("Info: " + text);
-            if (infoLabel != null)
-            {
-                infoLabel.text = text;
-                MoveIn(infoLabel.transform);
-            }
+            infoLabel.text = text;
+            MoveIn(infoLabel.transform);
         }
 
         public void MoveIn(Transform panel)
         {
             panel.gameObject.SetActive(true);
-            TweenAlpha tween = panel.GetComponent<TweenAlpha>();
-            if (tween != null)
-            {
-                tween.PlayForward();
-            }
         }
 
         public void MoveOut(Transform panel)

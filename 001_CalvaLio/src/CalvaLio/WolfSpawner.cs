@@ -3,13 +3,23 @@ using UnityEngine;
 namespace CalvaLio
 {
     /// <summary>
-    /// Puts wolves into the world from the wolf prefab.
+    /// Puts wolves into the world from the wolf and cub prefabs.
     /// </summary>
     public class WolfSpawner : MonoBehaviour
     {
+        private const int ADULT_LEVEL = 6;
+
+        public static WolfSpawner Instance;
+
         #region Serialized Fields
         [SerializeField] private GameObject wolfPrefab;
+        [SerializeField] private GameObject wolfCubPrefab;
         #endregion
+
+        private void Awake()
+        {
+            Instance = this;
+        }
 
         /// <summary>
         /// A copy of the wolf prefab at the position, named after the character's wolf.
@@ -19,17 +29,6 @@ namespace CalvaLio
             GameObject wolf = Instantiate(wolfPrefab, position, rotation);
             wolf.name = character.Data.Name;
             return wolf.transform;
-        }
-
-        private const int ADULT_LEVEL = 6;
-
-        public static WolfSpawner Instance;
-
-        [SerializeField] private GameObject wolfCubPrefab;
-
-        private void Awake()
-        {
-            Instance = this;
         }
 
         /// <summary>
