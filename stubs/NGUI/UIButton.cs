@@ -67,8 +67,6 @@ public class EventDelegate
         return del;
     }
 
-    public static void Add(List<EventDelegate> list, EventDelegate del) => list.Add(del);
-
     public static void Execute(List<EventDelegate> list)
     {
         foreach (EventDelegate del in list.ToArray())
@@ -80,13 +78,8 @@ public class EventDelegate
 
 public static class NGUITools
 {
-    /// <summary>A copy of the prefab as the last child of the parent, in the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
-    {
-        GameObject go = Object.Instantiate(prefab, parent.transform, false);
-        go.layer = parent.layer;
-        return go;
-    }
+    /// <summary>A copy of the prefab as the last child of the parent.</summary>
+    public static GameObject AddChild(GameObject parent, GameObject prefab) => Object.Instantiate(prefab, parent.transform, false);
 
     /// <summary>Takes the children off the parent at once (so the parent's layout no longer counts them) and destroys them.</summary>
     public static void DestroyChildren(Transform t)

@@ -1,9 +1,7 @@
 // Stand-in for NGUI's widgets (the UI plug-in is not on any registry): UIWidget, UILabel (with
 // its word-wrapped processedText), UISprite, UIAtlas, UIInput, UIGrid, TweenAlpha.
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using UnityEngine;
 
 public class DoNotObfuscateNGUIAttribute : System.Attribute
@@ -14,7 +12,6 @@ public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int width = 100;
-    public int height = 100;
 
     public float alpha
     {
@@ -112,7 +109,6 @@ public class TweenAlpha : MonoBehaviour
     public float from = 0f;
     public float to = 1f;
     public float duration = 1f;
-    public float value;
 
     private float factor;
     private int direction;
@@ -132,11 +128,10 @@ public class TweenAlpha : MonoBehaviour
     private void Update()
     {
         factor = Mathf.Clamp01(factor + direction * Time.deltaTime / Mathf.Max(duration, 1E-05f));
-        value = Mathf.Lerp(from, to, factor);
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
         {
-            widget.alpha = value;
+            widget.alpha = Mathf.Lerp(from, to, factor);
         }
         if (factor == 0f || factor == 1f)
         {

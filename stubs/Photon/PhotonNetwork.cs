@@ -1,30 +1,17 @@
 // Stand-in for Photon PUN, an offline client with no server: the local player alone in an offline
 // room; an RPC runs the [PunRPC] method on its own object when the local player is a target.
 using System;
-using System.Linq;
 using System.Reflection;
 using ExitGames.Client.Photon;
 using UnityEngine;
 
 public enum PhotonTargets
 {
-    All,
-    Others,
-    MasterClient,
-    AllBuffered,
-    OthersBuffered,
-    AllViaServer,
-    AllBufferedViaServer
+    All
 }
 
 public enum DisconnectCause
 {
-    ExceptionOnConnect,
-    DisconnectByServerLogic,
-    InternalReceiveException,
-    DisconnectByServerTimeout,
-    DisconnectByClientTimeout,
-    Exception
 }
 
 [AttributeUsage(AttributeTargets.Method)]
@@ -34,16 +21,12 @@ public class PunRPC : Attribute
 
 public class PhotonPlayer
 {
-    private static int nextId = 1;
-
     public PhotonPlayer(bool isLocal, string nickName)
     {
         IsLocal = isLocal;
         NickName = nickName;
-        ID = nextId++;
     }
 
-    public int ID { get; }
     public bool IsLocal { get; }
     public string NickName { get; set; }
     public Hashtable CustomProperties { get; } = new Hashtable();
@@ -67,36 +50,20 @@ public class Room
     }
 
     public string Name { get; }
-    public int PlayerCount => 1;
 }
 
 public struct PhotonMessageInfo
 {
-    public PhotonMessageInfo(PhotonPlayer sender, PhotonView view)
+    public PhotonMessageInfo(PhotonPlayer sender)
     {
         this.sender = sender;
-        photonView = view;
     }
 
     public readonly PhotonPlayer sender;
-    public readonly PhotonView photonView;
 }
 
 public class PhotonStream
 {
-    private readonly System.Collections.Generic.Queue<object> data = new System.Collections.Generic.Queue<object>();
-
-    public PhotonStream(bool write)
-    {
-        isWriting = write;
-    }
-
-    public bool isWriting { get; }
-    public bool isReading => !isWriting;
-
-    public void SendNext(object obj) => data.Enqueue(obj);
-
-    public object ReceiveNext() => data.Dequeue();
 }
 
 public static class PhotonNetwork

@@ -1,5 +1,6 @@
 // Stand-in for Photon PUN's PhotonView and its MonoBehaviour bases: RPCs reach only the local
-// player, who is the owner of every view here unless its ownership is transferred.
+// player, who is the owner of every view here unless its ownership is transferred. ExitGames'
+// Hashtable reads a missing key as null.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -13,19 +14,11 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
     public void TransferOwnership(PhotonPlayer newOwner) => ownerField = newOwner;
 
-    public bool isMine => true;
-
-    public void RPC(string methodName, PhotonTargets target, params object[] parameters)
-    {
-        if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered)
-        {
-            RunLocally(methodName, parameters);
-        }
-    }
+    public void RPC(string methodName, PhotonTargets target, params object[] parameters) => RunLocally(methodName, parameters);
 
     public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
     {
-        if (targetPlayer == PhotonNetwork.player)
+        if (targetPlayer.IsLocal)
         {
             RunLocally(methodName, parameters);
         }
@@ -45,7 +38,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
                     {
                         continue;
                     }
-                    object[] args = withInfo ? parameters.Concat(new object[] { new PhotonMessageInfo(PhotonNetwork.player, this) }).ToArray() : parameters;
+                    object[] args = withInfo ? parameters.Concat(new object[] { new PhotonMessageInfo(PhotonNetwork.player) }).ToArray() : parameters;
                     m.Invoke(mb, args);
                     return;
                 }
@@ -65,14 +58,6 @@ namespace Photon
     public class PunBehaviour : MonoBehaviour
     {
         public virtual void OnJoinedRoom()
-        {
-        }
-
-        public virtual void OnCreatedRoom()
-        {
-        }
-
-        public virtual void OnLeftRoom()
         {
         }
 

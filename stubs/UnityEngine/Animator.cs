@@ -1,6 +1,7 @@
 // Stand-in for the engine's Animator (no clips are played): it keeps its parameters, and its
 // state machine behaviours hear OnStateEnter when the animator enters a state. A trigger given a
 // state (as the controller asset would) holds that state for its length, then enters the next one.
+// AudioClip is the type only (no sound is played).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +10,6 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        public int fullPathHash;
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -66,8 +66,6 @@ namespace UnityEngine
             }
         }
 
-        public void ResetTrigger(string name) => parameters.Remove(name);
-
         public T GetBehaviour<T>() where T : StateMachineBehaviour => behaviours.OfType<T>().FirstOrDefault();
 
         /// <summary>Stand-in only (what the animator controller asset holds): adds a state machine behaviour.</summary>
@@ -83,7 +81,7 @@ namespace UnityEngine
         {
             foreach (StateMachineBehaviour b in behaviours.ToArray())
             {
-                b.OnStateEnter(this, new AnimatorStateInfo { fullPathHash = stateName.GetHashCode() }, 0);
+                b.OnStateEnter(this, new AnimatorStateInfo(), 0);
             }
         }
 

@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the messages are called by
 // Engine through reflection, and coroutines run on Engine's frames.
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -27,11 +25,7 @@ namespace UnityEngine
             set => gameObjectField.tag = value;
         }
 
-        public bool CompareTag(string tag) => gameObjectField.CompareTag(tag);
-
         public T GetComponent<T>() => gameObjectField.GetComponent<T>();
-
-        public Component GetComponent(Type type) => gameObjectField.GetComponent(type);
 
         public T[] GetComponents<T>() => gameObjectField.GetComponents<T>();
 
@@ -39,13 +33,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
 
-        public T GetComponentInParent<T>() => gameObjectField.GetComponentInParent<T>();
-
         public void SendMessage(string methodName) => gameObjectField.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => gameObjectField.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectField.SendMessage(methodName, value, options);
 
         public override string ToString() => gameObjectField == null ? base.ToString() : gameObjectField.name + " (" + GetType().FullName + ")";
     }
@@ -79,8 +67,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Engine.FindMethod(GetType(), methodName);
@@ -95,24 +81,9 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
 
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.root == routine);
-
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
 
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        private IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.FindMethod(GetType(), methodName)?.Invoke(this, null);
-        }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction
@@ -122,7 +93,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingOn;
@@ -144,17 +114,9 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext() => keepWaiting;
-
-        public virtual void Reset()
-        {
-        }
     }
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
@@ -167,29 +129,5 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => predicate();
     }
 }

@@ -2,7 +2,6 @@
 // (InitState for tests), Debug (lines to standard output), Input, Application, Screen, Camera.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,12 +10,10 @@ namespace UnityEngine
         private static float timeScaleField = 1f;
 
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
+        public static float realtimeSinceStartup { get; private set; }
         public static float fixedTime => time;
         public static float deltaTime => Engine.FrameTime * timeScaleField;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float fixedDeltaTime => deltaTime;
         public static int frameCount { get; private set; }
 
         public static float timeScale
@@ -29,13 +26,13 @@ namespace UnityEngine
         {
             frameCount++;
             time += deltaTime;
-            unscaledTime += Engine.FrameTime;
+            realtimeSinceStartup += Engine.FrameTime;
         }
 
         internal static void ResetClock()
         {
             time = 0f;
-            unscaledTime = 0f;
+            realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScaleField = 1f;
         }
@@ -58,8 +55,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
-        Warning,
         Log,
         Exception
     }
@@ -75,26 +70,13 @@ namespace UnityEngine
 
         public static void Log(object message) => Write(LogType.Log, message);
 
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-
-        public static void LogWarning(object message) => Write(LogType.Warning, message);
-
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-
         public static void LogError(object message) => Write(LogType.Error, message);
-
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
 
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -102,9 +84,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) => pressedKeys.Contains(key);
-
-        public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode key) && GetKey(key);
+        public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode key) && pressedKeys.Contains(key);
 
         /// <summary>Stand-in only: holds a key down (or lets it go) for the frames that follow.</summary>
         public static void SetKey(KeyCode key, bool down)
@@ -125,8 +105,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         public static event LogCallback logMessageReceived;
-
-        public static bool isPlaying => true;
 
         public static void Quit()
         {
@@ -149,7 +127,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
         public static Camera main
@@ -161,17 +138,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The distance, in pixels, at which one world unit across the view is one pixel across the screen.</summary>
+        private float FocalLength => Screen.height / 2f / Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) * Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = transform.InverseTransformDirection(position - transform.position);
-            float f = Screen.height / 2f / Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) * Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float f = FocalLength;
             float z = local.z == 0f ? 1E-05f : local.z;
             return new Vector3(Screen.width / 2f + local.x * f / z, Screen.height / 2f + local.y * f / z, local.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float f = Screen.height / 2f / Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) * Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float f = FocalLength;
             var local = new Vector3((position.x - Screen.width / 2f) * position.z / f, (position.y - Screen.height / 2f) * position.z / f, position.z);
             return transform.position + transform.TransformDirection(local);
         }

@@ -19,9 +19,8 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
-        private static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         private static List<MonoBehaviour> deferred;
-        private static string pendingScene;
 
         /// <summary>Set by Application.Quit; the host stops when it is set.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -40,7 +39,6 @@ namespace UnityEngine
             coroutines.Clear();
             pendingDestroys.Clear();
             deferred = null;
-            pendingScene = null;
             QuitRequested = false;
             Time.ResetClock();
             Input.pressedKeys.Clear();
@@ -97,9 +95,6 @@ namespace UnityEngine
             SceneManager.RaiseSceneLoaded();
         }
 
-        /// <summary>A scene load asked for during a frame happens at the start of the next one.</summary>
-        internal static void QueueSceneLoad(string sceneName) => pendingScene = sceneName;
-
         public static void Run(float seconds)
         {
             int frames = Mathf.CeilToInt(seconds / FrameTime - 0.001f);
@@ -112,12 +107,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            if (pendingScene != null)
-            {
-                string sceneName = pendingScene;
-                pendingScene = null;
-                LoadScene(sceneName);
-            }
             SceneManager.UpdateOperations();
             CallStarts();
             foreach (MonoBehaviour mb in LiveBehaviours())
@@ -360,10 +349,10 @@ namespace UnityEngine
             objects.Remove(go);
         }
 
-        /// <summary>Finds an instance method by name anywhere in the type's hierarchy, preferring the given number of parameters.</summary>
-        internal static MethodInfo FindMethod(Type type, string name, int preferredArgs = 0)
+        /// <summary>Finds an instance method by name anywhere in the type's hierarchy, preferring one with no parameters.</summary>
+        internal static MethodInfo FindMethod(Type type, string name)
         {
-            if (methodCache.TryGetValue((type, name, preferredArgs), out MethodInfo cached))
+            if (methodCache.TryGetValue((type, name), out MethodInfo cached))
             {
                 return cached;
             }
@@ -372,9 +361,9 @@ namespace UnityEngine
             {
                 MethodInfo[] candidates = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsAbstract).ToArray();
-                found = candidates.FirstOrDefault(m => m.GetParameters().Length == preferredArgs) ?? candidates.FirstOrDefault();
+                found = candidates.FirstOrDefault(m => m.GetParameters().Length == 0) ?? candidates.FirstOrDefault();
             }
-            methodCache[(type, name, preferredArgs)] = found;
+            methodCache[(type, name)] = found;
             return found;
         }
 
@@ -416,7 +405,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            var c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -463,10 +452,6 @@ namespace UnityEngine
             {
                 case float until:
                     return Time.time >= until - 1E-05f;
-                case Coroutine other:
-                    return other.done;
-                case AsyncOperation op:
-                    return op.isDone;
                 case CustomYieldInstruction custom:
                     return !custom.keepWaiting;
                 default:
@@ -519,12 +504,6 @@ namespace UnityEngine
                     case IEnumerator nested:
                         c.stack.Push(nested);
                         continue;
-                    case Coroutine other:
-                        c.waitingOn = other;
-                        return;
-                    case AsyncOperation op:
-                        c.waitingOn = op;
-                        return;
                     default:
                         c.waitingOn = null;
                         return;

@@ -19,10 +19,6 @@ namespace UnityEngine
         internal bool isPrefab;
         internal bool dontDestroyOnLoad;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -36,11 +32,7 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public string tag { get; set; } = "Untagged";
-
-        public int layer { get; set; }
 
         public bool activeSelf => activeSelfField;
 
@@ -48,8 +40,6 @@ namespace UnityEngine
 
         /// <summary>Whether the object is part of the loaded scene (not a prefab kept aside).</summary>
         internal bool InScene => !destroyed && !transform.root.gameObject.isPrefab;
-
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -81,12 +71,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (GetComponent(req.m_Type0) == null)
                 {
-                    if (needed != null && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             var c = (Component)Activator.CreateInstance(type);
@@ -121,19 +108,6 @@ namespace UnityEngine
             {
                 Collect(child.gameObject, includeInactive, result);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default;
         }
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -176,8 +150,6 @@ namespace UnityEngine
         }
 
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object (the engine is not rebuilt): identity, destruction at frame end,
 // Instantiate that clones a hierarchy and points references inside it at the copies, and the
-// scene searches.
+// scene searches; ScriptableObject, and ISerializationCallbackReceiver as a marker (never called).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,19 +11,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        private static int nextInstanceId = 1;
-        private readonly int instanceId = nextInstanceId++;
         internal bool destroyed;
 
         public string name { get; set; } = "";
-
-        public int GetInstanceID() => instanceId;
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public override bool Equals(object other) => other is Object o ? this == o : (other == null && destroyed);
 
-        public override int GetHashCode() => instanceId;
+        public override int GetHashCode() => base.GetHashCode();
 
         public static bool operator ==(Object a, Object b)
         {
@@ -51,8 +47,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -62,28 +56,11 @@ namespace UnityEngine
             }
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-
-        public static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = new List<Object>();
-            foreach (GameObject go in Engine.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (type.IsAssignableFrom(typeof(GameObject)))
-                {
-                    found.Add(go);
-                }
-                found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed));
-            }
-            return found.ToArray();
+            return Engine.SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
@@ -99,13 +76,6 @@ namespace UnityEngine
         {
             return (T)Clone(original, null, position, rotation);
         }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, position, rotation);
-        }
-
-        public static Object Instantiate(Object original) => Clone(original, null, null, null);
 
         private static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace = true)
         {
@@ -136,14 +106,7 @@ namespace UnityEngine
             Transform t = clone.transform;
             if (parent != null)
             {
-                if (position.HasValue || worldSpace)
-                {
-                    t.SetParent(parent, true);
-                }
-                else
-                {
-                    t.SetParent(parent, false);
-                }
+                t.SetParent(parent, position.HasValue || worldSpace);
             }
             if (position.HasValue)
             {
@@ -159,7 +122,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.activeSelfField = source.activeSelf;
             map[source] = copy;
             Transform st = source.transform;
@@ -199,11 +161,11 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !IsSerializable(f.FieldType))
+                    if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !IsSerializable(f.FieldType))
                     {
                         continue;
                     }
-                    f.SetValue(target, CopyValue(f.GetValue(source), f.FieldType, map));
+                    f.SetValue(target, CopyValue(f.GetValue(source), map));
                 }
             }
         }
@@ -229,7 +191,7 @@ namespace UnityEngine
             return t.IsValueType && t.Namespace == "UnityEngine" || t.IsDefined(typeof(SerializableAttribute), false);
         }
 
-        private static object CopyValue(object value, Type declared, Dictionary<Object, Object> map)
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
         {
             switch (value)
             {
@@ -243,14 +205,14 @@ namespace UnityEngine
                     Array newArray = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
                     for (int i = 0; i < array.Length; i++)
                     {
-                        newArray.SetValue(CopyValue(array.GetValue(i), array.GetType().GetElementType(), map), i);
+                        newArray.SetValue(CopyValue(array.GetValue(i), map), i);
                     }
                     return newArray;
                 case IList list when value.GetType().IsGenericType:
                     var newList = (IList)Activator.CreateInstance(value.GetType());
                     foreach (object item in list)
                     {
-                        newList.Add(CopyValue(item, value.GetType().GetGenericArguments()[0], map));
+                        newList.Add(CopyValue(item, map));
                     }
                     return newList;
             }
@@ -281,8 +243,5 @@ namespace UnityEngine
 
     public interface ISerializationCallbackReceiver
     {
-        void OnBeforeSerialize();
-
-        void OnAfterDeserialize();
     }
 }

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public enum QueryTriggerInteraction
     {
-        UseGlobal,
-        Ignore,
         Collide
     }
 
@@ -15,13 +13,7 @@ namespace UnityEngine
     {
         public Ray(Vector3 origin, Vector3 direction)
         {
-            this.origin = origin;
-            this.direction = direction.normalized;
         }
-
-        public Vector3 origin { get; set; }
-
-        public Vector3 direction { get; set; }
     }
 
     public struct RaycastHit

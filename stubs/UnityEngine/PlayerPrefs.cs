@@ -27,8 +27,7 @@ namespace UnityEngine
                 string[] parts = line.Split('\t');
                 string key = Uri.UnescapeDataString(parts[0]);
                 string text = Uri.UnescapeDataString(parts[2]);
-                values[key] = parts[1] == "i" ? int.Parse(text, CultureInfo.InvariantCulture)
-                    : parts[1] == "f" ? (object)float.Parse(text, CultureInfo.InvariantCulture) : text;
+                values[key] = parts[1] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
             }
         }
 
@@ -45,7 +44,7 @@ namespace UnityEngine
                 return;
             }
             File.WriteAllLines(file, values.Select(kv => Uri.EscapeDataString(kv.Key) + "\t"
-                + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
+                + (kv.Value is int ? "i" : "s") + "\t"
                 + Uri.EscapeDataString(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
         }
 
@@ -60,10 +59,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-
-        public static void SetFloat(string key, float value) => Set(key, value);
-
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
 
         public static void SetString(string key, string value) => Set(key, value);
 

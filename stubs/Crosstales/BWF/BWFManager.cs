@@ -10,12 +10,7 @@ namespace Crosstales.BWF.Model
 {
     public enum ManagerMask
     {
-        None = 0,
-        BadWord = 1,
-        Domain = 2,
-        Capitalization = 4,
-        Punctuation = 8,
-        All = 15
+        BadWord = 1
     }
 }
 

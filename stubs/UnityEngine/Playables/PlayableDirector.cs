@@ -24,13 +24,6 @@ namespace UnityEngine.Playables
 
         private Object GetGenericBinding(Object key) => bindings.TryGetValue(key, out Object value) ? value : null;
 
-        /// <summary>No scene here sets exposed references, so each resolves to its default.</summary>
-        public Object GetReferenceValue(string id, out bool idValid)
-        {
-            idValid = false;
-            return null;
-        }
-
         public void Play(PlayableAsset asset)
         {
             playableAsset = asset;

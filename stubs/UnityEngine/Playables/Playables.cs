@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Playables: behaviours, playables and their graph. A ScriptPlayable holds
 // a copy of its template (serialized fields only, as the engine copies it) and calls
-// OnPlayableCreate; a playable keeps its inputs and their weights, which the director sets.
+// OnPlayableCreate; a playable keeps its inputs and their weights, which the director sets. No
+// scene here sets an exposed reference, so each resolves to none.
 using System.Collections.Generic;
 
 namespace UnityEngine.Playables
@@ -103,26 +104,11 @@ namespace UnityEngine
 {
     public interface IExposedPropertyTable
     {
-        Object GetReferenceValue(string id, out bool idValid);
     }
 
-    /// <summary>A reference from an asset into a scene, looked up by name in the playing director's table.</summary>
+    /// <summary>A reference from an asset into a scene; no scene here sets one, so it resolves to none.</summary>
     public struct ExposedReference<T> where T : Object
     {
-        public string exposedName;
-        public Object defaultValue;
-
-        public T Resolve(IExposedPropertyTable resolver)
-        {
-            if (resolver != null && exposedName != null)
-            {
-                Object value = resolver.GetReferenceValue(exposedName, out bool valid);
-                if (valid)
-                {
-                    return value as T;
-                }
-            }
-            return defaultValue as T;
-        }
+        public T Resolve(IExposedPropertyTable resolver) => null;
     }
 }

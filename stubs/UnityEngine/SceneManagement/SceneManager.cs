@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement: scenes are built by the builders registered with
-// Engine; a load asked for in a frame happens at the next one, and an AsyncOperation holds at 0.9
-// while allowSceneActivation is false.
-using System;
+// Engine; an AsyncOperation loads over a few frames and holds at 0.9 while allowSceneActivation
+// is false.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -9,15 +8,12 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene
     {
         public string name { get; internal set; }
-
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -28,8 +24,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() => active;
-
-        public static void LoadScene(string sceneName) => Engine.QueueSceneLoad(sceneName);
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
@@ -96,7 +90,5 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }

@@ -76,7 +76,6 @@ namespace UnityEngine.Timeline
 
     public interface ITimelineClipAsset
     {
-        ClipCaps clipCaps { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
