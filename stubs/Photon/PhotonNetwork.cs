@@ -12,6 +12,7 @@ public enum PhotonTargets
 
 public enum DisconnectCause
 {
+    ExceptionOnConnect
 }
 
 [AttributeUsage(AttributeTargets.Method)]
