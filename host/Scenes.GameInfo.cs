@@ -91,10 +91,7 @@ namespace CalvaLio.Host
                 .Set("tabs", new[] { Tab("WolfTabButton", wolfTab.transform, switcher.transform), Tab("AbilityTabButton", abilityTab.transform, switcher.transform) });
             wolfInfo.gameObject.SetActive(false);
             abilityInfo.gameObject.SetActive(false);
-            foreach (Transform child in popup.transform)
-            {
-                child.gameObject.SetActive(false);
-            }
+            HidePanelChildren(popup.transform);
         }
 
         private static TabInfo Tab(string buttonName, string contentName, Transform parent)

@@ -65,13 +65,5 @@ namespace CalvaLio.Host
             HidePanelChildren(t);
             return prefab;
         }
-
-        private static void HidePanelChildren(Transform parent)
-        {
-            foreach (Transform child in parent)
-            {
-                child.gameObject.SetActive(false);
-            }
-        }
     }
 }

@@ -25,10 +25,7 @@ namespace CalvaLio.Host
             window.chatInput = Create<UIInput>("ChatInput", window.transform);
             Button("Send", window.transform, window, "SendChat");
             Button("Close", window.transform, window, "Hide");
-            foreach (Transform child in window.transform)
-            {
-                child.gameObject.SetActive(false);
-            }
+            HidePanelChildren(window.transform);
 
             ChatPreviewParent preview = Create<ChatPreviewParent>("Chat Preview", uiRoot);
             preview.chatProperties = chatProperties;

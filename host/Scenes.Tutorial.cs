@@ -51,10 +51,7 @@ namespace CalvaLio.Host
                 .Set("tutorialSkipButton", skipButton.gameObject);
             foreach (Transform popup in new[] { arrow.transform, tutorialDialogue.transform, dialogue.transform })
             {
-                foreach (Transform child in popup)
-                {
-                    child.gameObject.SetActive(false);
-                }
+                HidePanelChildren(popup);
             }
 
             tutorial.AddFrame("welcome",
