@@ -29,25 +29,35 @@ namespace CalvaLio.Tests
             LoadBattleScene();
             int winner = -1;
             controller.BattleCompleted += team => winner = team;
-            Commands.Run("send Model StartBattle Bull");
-
-            for (int i = 0; i < 200 && winner < 0; i++)
+            void Fight()
             {
-                Engine.Run(0.5f);
-                if (GameObject.Find("Ability1") != null)
+                for (int i = 0; i < 200 && winner < 0; i++)
                 {
-                    Commands.Run("click Ability1");
-                    Commands.Run("click " + arena.BattleEntityTeams[1].battleEntities[0].name);
+                    Engine.Run(0.5f);
+                    if (GameObject.Find("Ability1") != null)
+                    {
+                        Commands.Run("click Ability1");
+                        Commands.Run("click " + arena.BattleEntityTeams[1].battleEntities[0].name);
+                    }
                 }
+                Engine.Run(1f);
             }
-            Engine.Run(1f);
+            Commands.Run("send Model StartBattle Bull");
+            Fight();
 
             Assert.Equal(0, winner);
             Assert.Empty(arena.BattleEntityTeams[1].battleEntities);
             Assert.Null(GameObject.Find("Enemy0") ?? GameObject.Find("Enemy1") ?? GameObject.Find("Enemy2"));
-            BattleEntityOverlay overlay = Object.FindObjectsOfType<BattleEntityOverlay>().Single();
-            Assert.Equal(BattleTeam.PLAYER, overlay.battleTeam);
-            Assert.Equal(0f, overlay.GetComponent<UIWidget>().alpha);
+            Assert.Empty(Object.FindObjectsOfType<BattleEntityOverlay>());
+            Assert.Empty(arena.BattleEntityTeams[0].battleEntities);
+
+            // The next battle fights fresh animals with a wolf at full health, through to its end.
+            winner = -1;
+            Commands.Run("send Model StartBattle Jaguar");
+            Assert.Equal(3, arena.BattleEntityTeams[1].battleEntities.Count(e => e.CurrentHealth == 35f));
+            Assert.Equal(Wolf(0).TotalHealth, Wolf(0).CurrentHealth);
+            Fight();
+            Assert.NotEqual(-1, winner);
         }
 
         [Fact]

@@ -28,7 +28,7 @@ namespace CalvaLio.Tests
             Assert.False(Object.FindObjectOfType<MobileTouchCamera>().enabled);
             Assert.Equal(new[] { "wolf_midnight", "wolf_antler", "wolf_chronos", "wolf_freki", "wolf_winged" }, Cards("Wolf Grid").Select(c => c.name));
             Assert.Equal(new[] { "Midnight", "Antler Wolf", "Chronos", "Freki", "Winged Wolf" }, CardTexts("Wolf Grid", "Name"));
-            Assert.Equal(new[] { "off", "on", "on", "on", "on" }, CardTexts("Wolf Grid", "Grey"));
+            Assert.Equal(new[] { "off", "on", "on", "off", "on" }, CardTexts("Wolf Grid", "Grey"));
             Assert.Equal("Hero", CardTexts("Wolf Grid", "Rarity")[3]);
             Assert.Equal(Color.red, Cards("Wolf Grid")[3].transform.Find("Rarity").GetComponent<UILabel>().color);
 

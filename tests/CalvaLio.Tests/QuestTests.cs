@@ -55,6 +55,15 @@ namespace CalvaLio.Tests
 
             Start();
             Assert.Equal(quests, Texts());
+
+            // A device that kept three slots loads them, padded to five.
+            foreach (string key in new[] { "DailyQuestTypes", "DailyReqQuantities", "DailyProgress", "DailyClaimed" })
+            {
+                PlayerPrefs.SetInt(key, 3);
+            }
+            Start();
+            Assert.Equal(quests.Take(3), Texts());
+            Assert.Equal(5, PlayerPrefsX.GetIntArray("DailyClaimed", 0, 0).Length);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace CalvaLio.Tests
         public void OnStartACompleteDirtyOrNamelessTutorialClearsThePrefs()
         {
             var other = new List<TutorialEvent>();
-            Action[] cleared = { () => { TutorialPrefs(); ObscuredPrefs.SetBool("tutorialmainsceneComplete", true); }, () => { TutorialPrefs(); ObscuredPrefs.SetBool("tutorialmainsceneDirty", true); }, () => { TutorialPrefs(); PlayerPrefs.DeleteKey("PlayerNameSet"); } };
+            Action[] cleared = { () => { TutorialPrefs(); ObscuredPrefs.SetBool("tutorialmainsceneComplete", true); }, () => { TutorialPrefs(); ObscuredPrefs.SetBool("TutorialIsDirty", true); }, () => { TutorialPrefs(); PlayerPrefs.DeleteKey("PlayerNameSet"); } };
             foreach (Action setup in cleared)
             {
                 Engine.Reset();

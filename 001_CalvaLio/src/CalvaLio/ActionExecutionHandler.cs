@@ -111,7 +111,8 @@ namespace CalvaLio
 			if (actionParams.moveToTarget)
 			{
 				movement.MoveToPosition(startPosition);
-				while (movement.moving)
+				// A caster cleared away with its team at the battle's end goes back no more.
+				while (movement != null && movement.moving)
 				{
 					yield return null;
 				}

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace CalvaLio
 {
     /// <summary>
@@ -6,13 +8,12 @@ namespace CalvaLio
     /// </summary>
     public class CharacterData
     {
-        public CharacterData(int id, string name, Rarity rarity, string spriteIconName, bool unlocked, bool isQuestWolf)
+        public CharacterData(int id, string name, Rarity rarity, string spriteIconName, bool isQuestWolf)
         {
             ID = id;
             Name = name;
             Rarity = rarity;
             SpriteIconName = spriteIconName;
-            Unlocked = unlocked;
             this.isQuestWolf = isQuestWolf;
         }
 
@@ -20,7 +21,15 @@ namespace CalvaLio
         public string Name { get; private set; }
         public Rarity Rarity { get; private set; }
         public string SpriteIconName { get; private set; }
-        public bool Unlocked { get; private set; }
+
+        /// <summary>
+        /// Whether the player has a wolf of this kind.
+        /// </summary>
+        public bool Unlocked
+        {
+            get { return CharacterManager.Instance.GetAllCharacters().Any(character => character.CharDataID == ID); }
+        }
+
         public bool isQuestWolf;
     }
 }

@@ -63,7 +63,7 @@ namespace CalvaLio
                 createNewQuests = true;
             }
 
-            int[] questTypes = PlayerPrefsX.GetIntArray(PrefsPrefix + QUEST_TYPES, -1, 5);
+            int[] questTypes = PlayerPrefsUtility.GetIntArray(PrefsPrefix + QUEST_TYPES, -1, 5);
             int numQuestsInArray = GetNumQuestsInArray(questTypes);
             // With no saved quests, or a timer created fresh, there is nothing to load, so new
             // quests are made.

@@ -51,8 +51,9 @@ namespace CalvaLio
             else
             {
                 ShowTabContent(1);
-                abilityInfoTab.Show();
+                // Cards are refreshed before the tab is shown so stale data never appears.
                 abilityInfoTab.UpdateAbilityInfoCards();
+                abilityInfoTab.Show();
             }
 
             base.ShowChildren();

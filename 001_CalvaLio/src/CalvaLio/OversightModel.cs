@@ -122,6 +122,10 @@ namespace CalvaLio
             {
                 dailyQuestController.FinishedBattle(battledAnimal);
             }
+            foreach (BattleEntityTeam team in battleArena.BattleEntityTeams)
+            {
+                team.ClearTeam();
+            }
         }
 
         public void ShowHorseLevelQuestInfo()

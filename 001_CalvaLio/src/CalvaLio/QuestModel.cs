@@ -32,9 +32,9 @@ namespace CalvaLio
         {
             this.oversightModel = oversightModel;
             currentPlayerLevel = oversightModel.PlayerXpBank.PlayerLevel;
-            reqQuantities = PlayerPrefsX.GetIntArray(PrefsPrefix + REQ_QUANTITIES, 0, NUM_SLOTS);
-            currentProgress = PlayerPrefsX.GetIntArray(PrefsPrefix + PROGRESS, 0, NUM_SLOTS);
-            claimed = PlayerPrefsX.GetIntArray(PrefsPrefix + CLAIMED, 0, NUM_SLOTS);
+            reqQuantities = PlayerPrefsUtility.GetIntArray(PrefsPrefix + REQ_QUANTITIES, 0, NUM_SLOTS);
+            currentProgress = PlayerPrefsUtility.GetIntArray(PrefsPrefix + PROGRESS, 0, NUM_SLOTS);
+            claimed = PlayerPrefsUtility.GetIntArray(PrefsPrefix + CLAIMED, 0, NUM_SLOTS);
             SetCurrentQuestList();
         }
 
@@ -44,10 +44,9 @@ namespace CalvaLio
 
         protected void ClearQuestPrefs()
         {
-            reqQuantities = new int[NUM_SLOTS];
-            currentProgress = new int[NUM_SLOTS];
-            claimed = new int[NUM_SLOTS];
-            SaveCurrentQuestsToPrefs();
+            PlayerPrefsUtility.ClearIntArray(ref reqQuantities, PrefsPrefix + REQ_QUANTITIES);
+            PlayerPrefsUtility.ClearIntArray(ref currentProgress, PrefsPrefix + PROGRESS);
+            PlayerPrefsUtility.ClearIntArray(ref claimed, PrefsPrefix + CLAIMED);
         }
 
         protected void SaveCurrentQuestsToPrefs()

@@ -7,8 +7,8 @@ namespace CalvaLio
 {
     /// <summary>
     /// A tutorial played frame by frame, each frame a sequence of processes run one after the
-    /// other. Whether it was started (dirty) and whether it completed are kept in the prefs under
-    /// its name.
+    /// other. Whether it completed is kept in the prefs under its name; whether a tutorial was
+    /// started (dirty) is the flag the event controller writes when it starts one.
     /// </summary>
     public class TutorialEvent : MonoBehaviour
     {
@@ -28,7 +28,7 @@ namespace CalvaLio
 
         public bool IsComplete => ObscuredPrefs.GetBool(eventName + "Complete");
 
-        public bool IsDirty => ObscuredPrefs.GetBool(eventName + "Dirty");
+        public bool IsDirty => ObscuredPrefs.GetBool("TutorialIsDirty");
 
         public void AddFrame(string frameName, params IProcess[] steps)
         {
@@ -38,7 +38,6 @@ namespace CalvaLio
 
         public void Play()
         {
-            ObscuredPrefs.SetBool(eventName + "Dirty", true);
             PlayFrame(0);
         }
 
