@@ -5,10 +5,12 @@ namespace CalvaLio.Host
     public static partial class Scenes
     {
         /// <summary>
-        /// The areas' routes: Home (open from the start) with two rabbit
-        /// routes, the one at x = 0 passing near the wolf, and Bulls (open at level 2) with a bull
-        /// route and a sheep route; and "Prey", holding the areas, their unlocking, the spawner with
-        /// the kinds' prefabs and overlays, the monitor and the activity controller.
+        /// The areas' routes: Home (open from the start) with three rabbit routes, the first at
+        /// x = 12 beyond the den with far escape points (a hunt the wolf wins), the one at x = -30
+        /// far from the den (a hunt it loses) and the one at x = 0 passing near the wolf, and Bulls
+        /// (open at level 2) with a bull route and a sheep route; and "Prey", holding the areas,
+        /// their unlocking, the spawner with the kinds' prefabs and overlays, the monitor and the
+        /// activity controller, which the model turns on.
         /// </summary>
         private static void BuildPrey()
         {
@@ -19,6 +21,7 @@ namespace CalvaLio.Host
             area.preyRouteParentsByArea[EnvironmentArea.Home] = Create("Home Prey Routes", prey.transform);
             area.animalRouteParentsByArea[EnvironmentArea.Bulls] = Create("Bulls Animal Routes", prey.transform);
             area.preyRouteParentsByArea[EnvironmentArea.Bulls] = Create("Bulls Prey Routes", prey.transform);
+            CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, 12f, 17f, 80f);
             CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, -30f);
             CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, 0f);
             CreateRoute(area.animalRouteParentsByArea[EnvironmentArea.Bulls].transform, 30f);
@@ -43,17 +46,17 @@ namespace CalvaLio.Host
                 .Set("preyOverlayPrefab", Engine.Prefab("Prey Overlay").AddComponent<PreyOverlay>())
                 .Set("preyMonitor", monitor);
 
-            prey.AddComponent<AreaPreyActivityController>().Set("preySpawner", spawner).Set("areaUnlockData", unlockData)
-                .Set("areaUnlockController", unlockController).Set("areaData", area).Set("preyMonitor", monitor);
+            model.Set("preyActivityController", prey.AddComponent<AreaPreyActivityController>().Set("preySpawner", spawner)
+                .Set("areaUnlockData", unlockData).Set("areaUnlockController", unlockController).Set("areaData", area).Set("preyMonitor", monitor));
         }
 
-        /// <summary>A route along z at x: waypoints at z = 0 and 12, escape points at z = -10 and 30.</summary>
-        private static void CreateRoute(Transform parent, float x)
+        /// <summary>A route along z at x: waypoints at z = start and start + 12, escape points 10 before them and far after them (30 at start 0).</summary>
+        private static void CreateRoute(Transform parent, float x, float start = 0f, float far = 18f)
         {
             PreyActivityRoute route = Create<PreyActivityRoute>("Route " + x, parent);
             route.PatrolArea = route.gameObject.AddComponent<PatrolArea>();
-            route.PatrolArea.waypoints = new[] { CreatePoint(route, x, 0f), CreatePoint(route, x, 12f) };
-            route.viableEscapePoints = new[] { CreatePoint(route, x, -10f), CreatePoint(route, x, 30f) };
+            route.PatrolArea.waypoints = new[] { CreatePoint(route, x, start), CreatePoint(route, x, start + 12f) };
+            route.viableEscapePoints = new[] { CreatePoint(route, x, start - 10f), CreatePoint(route, x, start + 12f + far) };
         }
 
         private static Transform CreatePoint(PreyActivityRoute route, float x, float z)

@@ -48,7 +48,8 @@ namespace CalvaLio.Host
 
             GameObject.Find("Main Camera").AddComponent<MainViewNavigator>();
             GameObject wolfPrefab = Engine.Prefab("Wolf");
-            wolfPrefab.AddComponent<AnimalMovement>();
+            // The wolf runs faster than a hunted prey (6).
+            wolfPrefab.AddComponent<AnimalMovement>().Set("runSpeed", 10f);
             wolfPrefab.AddComponent<PhotonView>();
             wolfPrefab.AddComponent<WolfBody>();
             PlayerSpawner spawner = Create<PlayerSpawner>("Spawner");

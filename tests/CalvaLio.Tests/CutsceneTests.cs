@@ -131,7 +131,7 @@ namespace CalvaLio.Tests
             Engine.Run(0.35f);
             NavMeshAgent agent = wolf.GetComponent<NavMeshAgent>();
             Assert.Equal(new Vector3(5f, 0f, 15f), agent.destination);
-            Assert.Equal(6f, agent.speed);
+            Assert.Equal(10f, agent.speed);
             wolf.GetComponent<AnimalMovement>().MoveToPosition(Vector3.zero);
             Engine.Run(0.2f);
             Assert.Equal(Vector3.zero, agent.destination);

@@ -1,4 +1,5 @@
 using System.Linq;
+using CalvaLio.Host;
 using UnityEngine;
 using Xunit;
 using State = CalvaLio.AnimalPrey.PreyState;
@@ -24,14 +25,13 @@ namespace CalvaLio.Tests
         [Fact]
         public void UnlockedAreasFillTheirRoutesAndALockedOneIsEmptied()
         {
-            AreaPreyActivityController controller = LoadScene();
+            LoadScene();
             PlayerXpBank xpBank = OversightModel.instance.PlayerXpBank;
-            xpBank.AddXP(DifficultyCurves.PlayerXpForLevel[Area.areaLevelReqsByArea[EnvironmentArea.Bulls]]);
-            Assert.Empty(Live("Bull"));
-
-            controller.TogglePreyActivity(true);
             Assert.Single(Live("Rabbit", -30f));
             Assert.Single(Live("Rabbit", 0f));
+            Assert.Empty(Live("Bull"));
+
+            xpBank.AddXP(DifficultyCurves.PlayerXpForLevel[Area.areaLevelReqsByArea[EnvironmentArea.Bulls]]);
             Assert.Single(Live("Bull", 30f));
             Assert.Single(Live("Sheep", 40f));
 
@@ -39,17 +39,13 @@ namespace CalvaLio.Tests
             Engine.Frame();
             Assert.Empty(Live("Bull"));
             Assert.Empty(Live("Sheep"));
-            Assert.Equal(2, Live("Rabbit").Length);
-
-            xpBank.AddXP(DifficultyCurves.PlayerXpForLevel[Area.areaLevelReqsByArea[EnvironmentArea.Bulls]]);
-            Assert.Single(Live("Bull"));
-            Assert.Single(Live("Sheep"));
+            Assert.Equal(3, Live("Rabbit").Length);
         }
 
         [Fact]
         public void PreyIdlesPatrolsAndFleesAwayFromTheNearWolfThenEscapesAndItsRouteRespawns()
         {
-            LoadScene().TogglePreyActivity(true);
+            LoadScene();
             AnimalPrey calm = Live("Rabbit", -30f).Single();
             AnimalPrey rabbit = Live("Rabbit", 0f).Single();
 
@@ -74,7 +70,6 @@ namespace CalvaLio.Tests
         public void AHuntedPreyKilledBeforeItEscapesSinksIsRemovedAndRespawnsOnlyWhileActivityIsOn()
         {
             AreaPreyActivityController controller = LoadScene();
-            controller.TogglePreyActivity(true);
             AnimalPrey rabbit = Live("Rabbit", -30f).Single();
 
             rabbit.StartRunning();
@@ -97,6 +92,31 @@ namespace CalvaLio.Tests
             Assert.Empty(Live("Rabbit"));
             Engine.Run(11f);
             Assert.Empty(Live("Rabbit"));
+        }
+
+        [Fact]
+        public void AClickOnAPreysMarkStartsAHuntACatchGivesMeatAndAQuestHuntAnEscapeNothing()
+        {
+            LoadMainScene();
+            Commands.Run("join Den");
+            QuestModel quests = Object.FindObjectOfType<DailyQuestController>().QuestsModel;
+            Quest huntRabbit = quests.GetCurrentUnclaimedQuests().Single(q => q is HuntDailyQuest hunt && hunt.AnimalToHunt == PreyType.Rabbit);
+            AnimalPrey near = Live("Rabbit", 12f).Single(), far = Live("Rabbit", -30f).Single();
+
+            Commands.Run("click Prey Overlay(Clone)");
+            Assert.Equal(State.HUNTED, near.CurrentPreyState);
+            // The mark is gone; the click lands on the far rabbit's mark and starts no second hunt.
+            Commands.Run("click Prey Overlay(Clone)");
+            Assert.NotEqual(State.HUNTED, far.CurrentPreyState);
+            RunUntil(() => near.CurrentPreyState == State.DEAD, 10f);
+            int meat = PlayerPrefs.GetInt("Supply_Meat");
+            Assert.InRange(meat, near.MinMeat, near.MaxMeat);
+            Assert.Equal(1, huntRabbit.Progress);
+
+            Commands.Run("click Prey Overlay(Clone)");
+            RunUntil(() => far.CurrentPreyState == State.ESCAPED, 10f);
+            Assert.Equal(meat, PlayerPrefs.GetInt("Supply_Meat"));
+            Assert.Equal(1, huntRabbit.Progress);
         }
     }
 }

@@ -143,7 +143,6 @@ namespace CalvaLio.Tests
         {
             Start(2);
             PhotonNetwork.CreateRoom("Den");
-            UnityEngine.Object.FindObjectOfType<AreaPreyActivityController>().TogglePreyActivity(true);
             Transform bull = GameObject.FindWithTag("Bull").transform;
 
             Panels().Single(p => p.GetComponentInChildren<UILabel>().text.StartsWith("Win")).goButton.SendMessage("OnClick");

@@ -169,6 +169,20 @@ namespace CalvaLio
             }
         }
 
+        // hunt quest
+
+        public void FinishedHunt(PreyType prey)
+        {
+            foreach (Quest quest in QuestsModel.GetCurrentUnclaimedQuests())
+            {
+                if (quest is HuntDailyQuest && ((HuntDailyQuest)quest).AnimalToHunt == prey)
+                {
+                    QuestsModel.CheckQuantityMet(quest, quest.Progress + 1);
+                    questNotifier.ShowNotificationIfPending();
+                }
+            }
+        }
+
         protected override void BattleQuestGoAction(Quest quest)
         {
             questsUI.Hide();

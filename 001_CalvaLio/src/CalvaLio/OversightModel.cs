@@ -6,7 +6,7 @@ namespace CalvaLio
 {
     /// <summary>
     /// The main scene's model: the player's selected wolf and its transform in the world, the
-    /// player's experience, and notices to the player.
+    /// player's experience, battles and hunts, and notices to the player.
     /// </summary>
     public class OversightModel : MonoBehaviour
     {
@@ -22,9 +22,11 @@ namespace CalvaLio
         [SerializeField] private BattleArenaResource battleArena;
         [SerializeField] private TurnBasedBattleController battleController;
         [SerializeField] private DailyQuestController dailyQuestController;
+        [SerializeField] private AreaPreyActivityController preyActivityController;
         #endregion
 
         private AnimalType battledAnimal;
+        private AnimalPrey huntedPrey;
 
         public PlayerXpBank PlayerXpBank { get; private set; } = new PlayerXpBank();
 
@@ -67,11 +69,12 @@ namespace CalvaLio
         }
 
         /// <summary>
-        /// Waits a frame, so the asker has read its saved state in its own Start, then asks for
-        /// feedback when the asker says it is time.
+        /// Turns prey activity on; waits a frame, so the asker has read its saved state in its own
+        /// Start, then asks for feedback when the asker says it is time.
         /// </summary>
         private IEnumerator Start()
         {
+            preyActivityController.TogglePreyActivity(true);
             yield return null;
             earlyFeedbackAsker.FeedbackFinished += FeedbackFinished;
             if (earlyFeedbackAsker.DisplayFeedbackDialog())
@@ -126,6 +129,53 @@ namespace CalvaLio
             {
                 team.ClearTeam();
             }
+        }
+
+        /// <summary>
+        /// The prey runs and the player's wolf runs after it; one hunt at a time.
+        /// </summary>
+        public void StartHunt(AnimalPrey prey)
+        {
+            if (huntedPrey != null)
+            {
+                return;
+            }
+            huntedPrey = prey;
+            AnimalMovement wolf = CurrentWolfTransform.GetComponent<AnimalMovement>();
+            prey.StartRunning();
+            wolf.SetTopSpeed(MovementSpeed.Run);
+            StartCoroutine(ChasePrey(prey, wolf));
+        }
+
+        /// <summary>
+        /// The wolf heads for the prey until it comes within the prey's kill displacement, when the
+        /// prey dies and gives its meat and a hunt to the day's quests, or until the prey has
+        /// escaped.
+        /// </summary>
+        private IEnumerator ChasePrey(AnimalPrey prey, AnimalMovement wolf)
+        {
+            Vector3 aim = prey.transform.position;
+            wolf.MoveToPosition(aim);
+            while (prey != null && (prey.CurrentPreyState == AnimalPrey.PreyState.HUNTED || prey.CurrentPreyState == AnimalPrey.PreyState.APPROACHING_ESCAPE))
+            {
+                if (Vector3.Distance(wolf.transform.position, prey.transform.position) <= prey.killDisplacement)
+                {
+                    prey.Kill();
+                    SupplyContainer.Instance.Meat.AddSupply(UnityEngine.Random.Range(prey.MinMeat, prey.MaxMeat + 1));
+                    dailyQuestController.FinishedHunt(prey.preyType);
+                }
+                else
+                {
+                    if (Vector3.Distance(aim, prey.transform.position) > prey.killDisplacement)
+                    {
+                        aim = prey.transform.position;
+                        wolf.MoveToPosition(aim);
+                    }
+                    yield return null;
+                }
+            }
+            wolf.StopMoving();
+            huntedPrey = null;
         }
 
         public void ShowHorseLevelQuestInfo()

@@ -11,5 +11,13 @@ namespace CalvaLio
         {
             Destroy(gameObject);
         }
+
+        /// <summary>
+        /// A tap on the mark starts the hunt of the prey it is over.
+        /// </summary>
+        private void OnClick()
+        {
+            OversightModel.instance.StartHunt(transform.parent.GetComponent<AnimalPrey>());
+        }
     }
 }
