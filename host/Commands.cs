@@ -47,7 +47,11 @@ namespace CalvaLio.Host
             return GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
         }
 
-        /// <summary>SendMessage with the argument turned into the type the receiving method takes.</summary>
+        /// <summary>
+        /// SendMessage with the argument turned into the type the receiving method takes: for a
+        /// component, the one on the object the argument names; for a type built from an int (such
+        /// as CharEntityID), one built from the number.
+        /// </summary>
         private static void Send(string[] args)
         {
             GameObject go = Find(args[0]);
@@ -58,7 +62,19 @@ namespace CalvaLio.Host
                     .SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     .FirstOrDefault(m => m.Name == args[1] && m.GetParameters().Length == 1);
                 Type type = method == null ? typeof(string) : method.GetParameters()[0].ParameterType;
-                value = type.IsEnum ? Enum.Parse(type, args[2]) : Convert.ChangeType(args[2], type, CultureInfo.InvariantCulture);
+                ConstructorInfo fromInt = type.GetConstructor(new[] { typeof(int) });
+                if (typeof(Component).IsAssignableFrom(type))
+                {
+                    value = Find(args[2]).GetComponent(type);
+                }
+                else if (fromInt != null)
+                {
+                    value = fromInt.Invoke(new object[] { int.Parse(args[2], CultureInfo.InvariantCulture) });
+                }
+                else
+                {
+                    value = type.IsEnum ? Enum.Parse(type, args[2]) : Convert.ChangeType(args[2], type, CultureInfo.InvariantCulture);
+                }
             }
             go.SendMessage(args[1], value);
         }

@@ -4,14 +4,14 @@ using UnityEngine;
 namespace CalvaLio.Host
 {
     /// <summary>
-    /// Loads a scene (MainScene unless one is named), then turns each line of standard input into
+    /// Loads a scene (Init, where the built game starts, unless one is named), then turns each line of standard input into
     /// the player's input, running frames in between, until the input ends or the game quits.
     /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
-            string scene = args.Length > 0 ? args[0] : "MainScene";
+            string scene = args.Length > 0 ? args[0] : "Init";
             PlayerPrefs.UseFile("PlayerPrefs.txt");
             Scenes.Register();
             Engine.LoadScene(scene);

@@ -12,7 +12,7 @@ namespace CalvaLio.Host
         /// controller with its director, the conversation popup, the cutscene wolves (a half-size
         /// cub prefab and the grown wolf's), a bull and a rabbit prefab, and four spawn points
         /// along z = 20. The cutscene: Midnight and a rabbit; Midnight walks ahead for its first
-        /// second; a line from 0.5 s to 2.5 s that waits for the player, a line from 3 s to 5 s
+        /// second, then its animator's "sit" is set; a line from 0.5 s to 2.5 s that waits for the player, a line from 3 s to 5 s
         /// that just goes; it opens the Bulls area.
         /// </summary>
         private static void BuildCutscene()
@@ -43,6 +43,10 @@ namespace CalvaLio.Host
             ((DialogueClip)AddClip(dialogueTrack, 3.0, 2.0).asset).template.AutoSkipAtEnd = true;
             AutomaticMovementBehaviour walk = ((AutomaticMovementClip)AddClip(timeline.CreateTrack<AutomaticMovementTrack>("MIDNIGHT"), 0.0, 1.0).asset).template;
             walk.destination = new Vector3(0f, 0f, 26f);
+            IndependentAnimationBehaviour sit = ((IndependentAnimationClip)AddClip(timeline.CreateTrack<IndependentAnimationTrack>("MIDNIGHT"), 1.0, 1.0).asset).template;
+            sit.setParamater = true;
+            sit.paramName = "sit";
+            sit.setBoolToTrue = true;
             string midnight = CutsceneCharacterData.Characters[(int)CutsceneCharacterData.AllCharacters.MIDNIGHT].dialogueIdentity.term;
             Cutscene cutscene = NewCutscene(timeline, new[] { Speech(midnight, "Cutscene_river1"), Speech(midnight, "Cutscene_river2") },
                 CutsceneCharacterData.AllCharacters.MIDNIGHT, CutsceneCharacterData.AllCharacters.RABBIT);

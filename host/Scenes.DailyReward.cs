@@ -5,9 +5,9 @@ namespace CalvaLio.Host
     public static partial class Scenes
     {
         /// <summary>
-        /// The player's supplies, and the daily reward dialog (hidden until shown): its reward
-        /// controller, drop timer, grid with the prize panel prefab, drop amount labels, and the
-        /// Claim and Close buttons.
+        /// The player's supplies, and the daily reward dialog (hidden until Open Daily Reward shows
+        /// it, when its drop timer lets it): its reward controller, drop timer, grid with the prize
+        /// panel prefab, drop amount labels, and the Claim and Close buttons.
         /// </summary>
         private static void BuildDailyReward()
         {
@@ -22,7 +22,8 @@ namespace CalvaLio.Host
             prize.rewardIcon = Create<UISprite>("Icon", panel.transform);
             prize.rewardSpawnPos = Create("Reward Spawn", panel.transform).transform;
 
-            DailyRewardDialog dialog = Create<DailyRewardDialog>("DailyReward", GameObject.Find("UI Root").transform);
+            Transform uiRoot = GameObject.Find("UI Root").transform;
+            DailyRewardDialog dialog = Create<DailyRewardDialog>("DailyReward", uiRoot);
             dialog.oversightModel = GameObject.Find("Model").GetComponent<OversightModel>();
             dialog.dropTimer = dialog.gameObject.AddComponent<DailyRewardTimer>().Set("dialog", dialog);
             UIGrid grid = Create<UIGrid>("Prize Grid", dialog.transform);
@@ -33,6 +34,7 @@ namespace CalvaLio.Host
             Button("Claim", dialog.transform, dialog, "Claim");
             Button("Close Daily Reward", dialog.transform, dialog, "Hide");
             HidePanelChildren(dialog.transform);
+            Button("Open Daily Reward", uiRoot, dialog, "Show");
         }
 
         private static Supply CreateSupply(CurrencyName currency, Transform supplies)

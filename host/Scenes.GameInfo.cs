@@ -8,7 +8,7 @@ namespace CalvaLio.Host
     public static partial class Scenes
     {
         /// <summary>
-        /// The game info popup (`send GameInfoPopup Show`, closed by GameInfoClose): its tab buttons
+        /// The game info popup (opened by Open Game Info, closed by GameInfoClose): its tab buttons
         /// WolfTabButton and AbilityTabButton, the wolf and ability tabs with their grids and info
         /// panels (FindInChest, DisplayAbility), the info card prefab (a copy is named after its
         /// icon, e.g. wolf_freki or ability_heal, for `click`), the shop view with its chest tab,
@@ -53,6 +53,7 @@ namespace CalvaLio.Host
             GameInfoPopup popup = Create<GameInfoPopup>("GameInfoPopup", uiRoot);
             GameInfoTabSwitcher switcher = Create<GameInfoTabSwitcher>("Game Info Tabs", popup.transform);
             Button("GameInfoClose", popup.transform, popup, "Hide");
+            Button("Open Game Info", uiRoot, popup, "Show");
             popup.Set("gameInfoTabSwitcher", switcher).Set("mobileTouchCam", GameObject.Find("Main Camera").AddComponent<MobileTouchCamera>());
             GameObject card = InfoCardPrefab();
 

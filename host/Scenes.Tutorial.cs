@@ -10,11 +10,13 @@ namespace CalvaLio.Host
         /// <summary>
         /// The tutorial: the UI camera, the pointing arrow, the tutorial dialogue with its anchors,
         /// the conversation popup, the skip button, the event holder with `tutorialmainscene` and
-        /// its frames, and the controller that decides on start whether it runs.
+        /// its frames (the last starts a battle and waits for the player's ability), and the
+        /// controller that decides on start whether it runs.
         /// </summary>
         private static void BuildTutorial()
         {
             Transform uiRoot = GameObject.Find("UI Root").transform;
+            OversightModel model = GameObject.Find("Model").GetComponent<OversightModel>();
             Create<Camera>("UICamera", uiRoot);
 
             PointingArrow arrow = Create<PointingArrow>("Pointing Arrow", uiRoot).Set("throbScale", new Vector3(1.2f, 1.2f, 1f));
@@ -46,7 +48,7 @@ namespace CalvaLio.Host
             UIButton skipButton = Button("SkipTutorial", skipParent.transform, controller, "SkipTutorial");
             MainSceneUIManager mainUI = GameObject.Find("Views").GetComponent<MainSceneUIManager>();
             controller.Set("eventHolder", holder)
-                .Set("oversightModel", GameObject.Find("Model").GetComponent<OversightModel>())
+                .Set("oversightModel", model)
                 .Set("mainUI", mainUI)
                 .Set("tutorialSkipButton", skipButton.gameObject);
             foreach (Transform popup in new[] { arrow.transform, tutorialDialogue.transform, dialogue.transform })
@@ -71,6 +73,10 @@ namespace CalvaLio.Host
                 new ToggleArrowHoverProcess(arrow, null, false),
                 new HideDialogueProcess(tutorialDialogue, tutorial),
                 new PerformActionProcess(mainUI.ResetUI));
+            PlayerAbilitySelectionHandler abilityChoice = Object.FindObjectOfType<PlayerAbilitySelectionHandler>();
+            tutorial.AddFrame("battle",
+                new PerformActionProcess(() => model.StartBattle(AnimalType.Bull)),
+                new WaitForAbilitySelectionProcess(selected => abilityChoice.AbilitySelected += selected, selected => abilityChoice.AbilitySelected -= selected));
         }
 
         /// <summary>A conversation of the guide's lines, one term each.</summary>

@@ -55,7 +55,9 @@ namespace CalvaLio.Tests
             Assert.Equal(River1, Line);
             Assert.Equal("Midnight", GameObject.Find("Speaker").GetComponent<UILabel>().text);
             Assert.Equal(new Vector3(0f, 0f, 26f), midnight.GetComponent<NavMeshAgent>().destination);
+            Assert.False(midnight.GetComponent<Animator>().GetBool("sit"));
             Engine.Run(4f);
+            Assert.True(midnight.GetComponent<Animator>().GetBool("sit"));
             Assert.True(Controller.cutscenePaused);
             Assert.Equal(River1, Line);
             Commands.Run("click DialogueNext");

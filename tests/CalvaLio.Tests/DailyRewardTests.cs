@@ -12,7 +12,7 @@ namespace CalvaLio.Tests
 
         private static DailyPrizePanel[] ShowDialog()
         {
-            Commands.Run("send DailyReward Show");
+            Commands.Run("click Open Daily Reward");
             Engine.Run(0.3f);
             return GameObject.Find("Prize Grid")?.GetComponentsInChildren<DailyPrizePanel>();
         }

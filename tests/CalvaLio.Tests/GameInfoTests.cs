@@ -17,7 +17,7 @@ namespace CalvaLio.Tests
         {
             CharacterManager.Instance.AddCharacter(25, Personality.Omega);
             LoadMainScene();
-            Commands.Run("send GameInfoPopup Show");
+            Commands.Run("click Open Game Info");
             Engine.Run(0.5f);
         }
 

@@ -25,11 +25,11 @@ namespace CalvaLio.Tests
         [Fact]
         public void LoyaltyLabelShowsThePointsInItsTerm()
         {
-            LoyaltyPointLabel label = Scenes.Create<LoyaltyPointLabel>("Loyalty");
+            LoadMainScene();
 
-            label.SetVIPPoints(120);
+            Commands.Run("send LoyaltyPoints SetVIPPoints 120");
 
-            Assert.Equal("Loyalty points: 120", label.GetComponent<UILabel>().text);
+            Assert.Equal("Loyalty points: 120", Text("LoyaltyPoints"));
         }
     }
 }

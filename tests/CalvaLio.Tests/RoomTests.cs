@@ -98,25 +98,23 @@ namespace CalvaLio.Tests
         public void LikesUseUpTheDaysTenComeBackNextDayAndReceivedOnesCount()
         {
             LoadRoom(true);
-            LikesController likes = UnityEngine.Object.FindObjectOfType<LikesController>();
-            PhotonView lunasWolf = Scenes.Create<PhotonView>("Luna's Wolf");
-            lunasWolf.TransferOwnership(new PhotonPlayer(false, "Luna"));
+            Scenes.Create<PhotonView>("Luna's Wolf").TransferOwnership(new PhotonPlayer(false, "Luna"));
 
             for (int i = 0; i < 10; i++)
             {
-                Assert.True(likes.GiveLikeToHorse(lunasWolf));
+                Commands.Run("send Likes GiveLikeToHorse Luna's Wolf");
             }
             Assert.Equal("0", Text("LikesLeft"));
             Assert.Equal("You liked the wolf of Luna", Log().Last());
-            Assert.False(likes.GiveLikeToHorse(lunasWolf));
+            Commands.Run("send Likes GiveLikeToHorse Luna's Wolf");
             Assert.Equal("You have used all your likes for today.", Text("Info"));
             Assert.Equal(0, OversightModel.instance.SelectedWolf.likes);
 
+            // The next day, a like to the player's own wolf.
             ObscuredPrefs.SetString("LastLikedDate", DateTime.Now.Date.AddDays(-1).ToString("G"));
-            Assert.True(likes.GiveLikeToHorse(lunasWolf));
+            Commands.Run("join Den");
+            Commands.Run("send Likes GiveLikeToHorse Midnight");
             Assert.Equal("9", Text("LikesLeft"));
-
-            likes.photonView.RPC("AddLikeToCurrentWolf", PhotonNetwork.player);
             CharacterManager.Instance.ClearCachedCharacterData();
             Assert.Equal(1, OversightModel.instance.SelectedWolf.likes);
             Assert.Equal(1, PhotonNetwork.player.CustomProperties[LikesController.LIKES_PROPERTY_KEY]);
@@ -144,8 +142,7 @@ namespace CalvaLio.Tests
             Assert.Equal(new Vector3(3f, 10f, -7f), Camera.main.transform.position);
             CharacterEntity antler = CharacterManager.Instance.AddCharacter(14, Personality.Beta);
             OversightModel.instance.SelectedWolf = antler;
-            spawner.ChangeWolf(antler.ID);
-            Engine.Frame();
+            Commands.Run("send Spawner ChangeWolf " + antler.ID.Value);
 
             Assert.True(wolf == null);
             Assert.Equal("AntlerWolf", spawner.PlayerHorse.name);

@@ -84,9 +84,12 @@ namespace CalvaLio.Tests
             Assert.False(GameObject.Find("SkipTutorial").GetComponent<UIButton>().isEnabled);
             Assert.Equal("This is where your wolf stands.", Text("TutorialBody"));
             Assert.Equal(-0.8f, GameObject.Find("Tutorial Dialogue").transform.position.y);
-            Assert.Equal(new[] { "tutorialmainscene0", "tutorialmainscene1", "tutorialmainscene2" }, frames);
             Commands.Run("click DialogueNext");
             Engine.Run(1.5f);
+            Assert.Equal(new[] { "tutorialmainscene0", "tutorialmainscene1", "tutorialmainscene2", "tutorialmainscene3" }, frames);
+            RunUntil(() => Shown("Ability1"));
+            Assert.False(Main.IsComplete);
+            Commands.Run("click Ability1");
 
             Assert.True(Main.IsComplete && !Main.forceCompleted);
             Assert.Equal(1f, Time.timeScale);
