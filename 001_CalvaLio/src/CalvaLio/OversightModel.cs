@@ -140,8 +140,8 @@ namespace CalvaLio
             {
                 return;
             }
-            huntedPrey = prey;
             AnimalMovement wolf = CurrentWolfTransform.GetComponent<AnimalMovement>();
+            huntedPrey = prey;
             prey.StartRunning();
             wolf.SetTopSpeed(MovementSpeed.Run);
             StartCoroutine(ChasePrey(prey, wolf));
