@@ -4,8 +4,9 @@ using UnityEngine;
 namespace CalvaLio.Host
 {
     /// <summary>
-    /// Loads a scene (Init, where the built game starts, unless one is named), then turns each line of standard input into
-    /// the player's input, running frames in between, until the input ends or the game quits.
+    /// Loads a scene (Init, where the built game starts, unless one is named), then turns each line
+    /// of standard input into the player's input, running frames in between, until the input ends
+    /// or the game quits.
     /// </summary>
     public static class Program
     {

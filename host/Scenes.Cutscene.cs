@@ -12,8 +12,8 @@ namespace CalvaLio.Host
         /// controller with its director, the conversation popup, the cutscene wolves (a half-size
         /// cub prefab and the grown wolf's), a bull and a rabbit prefab, and four spawn points
         /// along z = 20. The cutscene: Midnight and a rabbit; Midnight walks ahead for its first
-        /// second, then its animator's "sit" is set; a line from 0.5 s to 2.5 s that waits for the player, a line from 3 s to 5 s
-        /// that just goes; it opens the Bulls area.
+        /// second, then its animator's "sit" is set; a line from 0.5 s to 2.5 s that waits for the
+        /// player, a line from 3 s to 5 s that just goes; it opens the Bulls area.
         /// </summary>
         private static void BuildCutscene()
         {

@@ -21,7 +21,7 @@ namespace CalvaLio.Host
             area.preyRouteParentsByArea[EnvironmentArea.Home] = Create("Home Prey Routes", prey.transform);
             area.animalRouteParentsByArea[EnvironmentArea.Bulls] = Create("Bulls Animal Routes", prey.transform);
             area.preyRouteParentsByArea[EnvironmentArea.Bulls] = Create("Bulls Prey Routes", prey.transform);
-            CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, 12f, 17f, 80f);
+            CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, 12f, 17f, 109f);
             CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, -30f);
             CreateRoute(area.preyRouteParentsByArea[EnvironmentArea.Home].transform, 0f);
             CreateRoute(area.animalRouteParentsByArea[EnvironmentArea.Bulls].transform, 30f);
@@ -50,13 +50,13 @@ namespace CalvaLio.Host
                 .Set("areaUnlockData", unlockData).Set("areaUnlockController", unlockController).Set("areaData", area).Set("preyMonitor", monitor));
         }
 
-        /// <summary>A route along z at x: waypoints at z = start and start + 12, escape points 10 before them and far after them (30 at start 0).</summary>
-        private static void CreateRoute(Transform parent, float x, float start = 0f, float far = 18f)
+        /// <summary>A route along z at x: waypoints at z = start and start + 12, escape points at z = start - 10 and farEscape.</summary>
+        private static void CreateRoute(Transform parent, float x, float start = 0f, float farEscape = 30f)
         {
             PreyActivityRoute route = Create<PreyActivityRoute>("Route " + x, parent);
             route.PatrolArea = route.gameObject.AddComponent<PatrolArea>();
             route.PatrolArea.waypoints = new[] { CreatePoint(route, x, start), CreatePoint(route, x, start + 12f) };
-            route.viableEscapePoints = new[] { CreatePoint(route, x, start - 10f), CreatePoint(route, x, start + 12f + far) };
+            route.viableEscapePoints = new[] { CreatePoint(route, x, start - 10f), CreatePoint(route, x, farEscape) };
         }
 
         private static Transform CreatePoint(PreyActivityRoute route, float x, float z)
