@@ -17,6 +17,8 @@ public class BattleMovement : MonoBehaviour
 
 	private bool rotating = false;
 
+	private Coroutine timedMove;
+
 	public delegate void OnArrivedAtPosition();
 	public event OnArrivedAtPosition ArrivedAtPosition;
 
@@ -24,10 +26,13 @@ public class BattleMovement : MonoBehaviour
 	{
 		if (moving)
 		{
-			// Coroutines started by name can only be stopped by name, so both movement kinds are
-			// stopped this way.
+			// The speed move is started by name and stopped by name; the timed move takes two
+			// arguments, so it is started by enumerator and stopped through its handle.
 			StopCoroutine("LerpToPointSpeed");
-			StopCoroutine("LerpToPointTime");
+			if (timedMove != null)
+			{
+				StopCoroutine(timedMove);
+			}
 			moving = false;
 			velocity = Vector3.zero;
 		}
@@ -59,9 +64,7 @@ public class BattleMovement : MonoBehaviour
 			StopMoving();
 		}
 
-		// Started by enumerator rather than by name, so StopCoroutine("LerpToPointTime") does not
-		// stop it.
-		StartCoroutine(LerpToPointTime(position, time));
+		timedMove = StartCoroutine(LerpToPointTime(position, time));
 	}
 
 	public void FaceDirection(Vector3 dir)
@@ -117,13 +120,12 @@ public class BattleMovement : MonoBehaviour
 			yield return null;
 		}
 
-		// Here the event comes first; StopMoving afterwards would end a move a handler just
-		// started.
+		// Stopped before the arrival event so a handler can start a new move.
+		StopMoving();
 		if (ArrivedAtPosition != null)
 		{
 			ArrivedAtPosition();
 		}
-		StopMoving();
 	}
 
 	private IEnumerator LerpToFaceDirection(Vector3 dir)

@@ -86,6 +86,27 @@ namespace CalvaLio.Tests
             mover.FaceDirection(Vector3.right);
             Engine.Run(10f);
             Assert.Equal(0f, Vector3.Angle(Vector3.right, mover.transform.forward), 1);
+
+            // A timed move stops when told, and an arrival handler can chain the next one.
+            mover.MoveToPosition(new Vector3(15f, 0f, 0f), 1f);
+            Engine.Run(0.5f);
+            mover.StopMoving();
+            Vector3 stopped = mover.transform.position;
+            Engine.Run(1f);
+            Assert.Equal(stopped, mover.transform.position);
+            Assert.Equal(1, arrived);
+
+            mover.ArrivedAtPosition += () =>
+            {
+                if (arrived == 2)
+                {
+                    mover.MoveToPosition(Vector3.zero, 0.25f);
+                }
+            };
+            mover.MoveToPosition(new Vector3(5f, 0f, 0f), 0.25f);
+            Engine.Run(1f);
+            Assert.Equal(3, arrived);
+            Assert.Equal(Vector3.zero, mover.transform.position);
         }
 
         [Fact]
