@@ -35,11 +35,16 @@ namespace CalvaLio.Tests
             Assert.Single(Live("Bull", 30f));
             Assert.Single(Live("Sheep", 40f));
 
+            // A bull killed just before its area locks does not come back while it stays locked.
+            Live("Bull", 30f).Single().Kill();
+            Engine.Frame();
             xpBank.AddXP(-xpBank.XP);
             Engine.Frame();
             Assert.Empty(Live("Bull"));
             Assert.Empty(Live("Sheep"));
             Assert.Equal(3, Live("Rabbit").Length);
+            Engine.Run(11f);
+            Assert.Empty(Live("Bull"));
         }
 
         [Fact]
@@ -92,6 +97,15 @@ namespace CalvaLio.Tests
             Assert.Empty(Live("Rabbit"));
             Engine.Run(11f);
             Assert.Empty(Live("Rabbit"));
+
+            // Turned off and on again while a respawn waits: each route holds one rabbit.
+            controller.TogglePreyActivity(true);
+            Live("Rabbit", -30f).Single().Kill();
+            Engine.Frame();
+            controller.TogglePreyActivity(false);
+            controller.TogglePreyActivity(true);
+            Engine.Run(11f);
+            Assert.Single(Live("Rabbit", -30f));
         }
 
         [Fact]

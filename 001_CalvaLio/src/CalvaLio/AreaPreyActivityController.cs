@@ -74,6 +74,8 @@ namespace CalvaLio
             }
             else
             {
+                // Pending respawns are dropped; turning activity back on fills every route anew.
+                StopAllCoroutines();
                 preyMonitor.DestroyAllPrey();
                 foreach (KeyValuePair<EnvironmentArea, bool> kvp in areaUnlockData.areaAccessibilitiesByArea)
                 {
@@ -132,6 +134,9 @@ namespace CalvaLio
             args.animalPrey.Escaped -= StartWaitForNextSpawn;
             args.animalPrey.Died -= StartWaitForNextSpawn;
 
+            // A prey that dies in the frame activity is turned off queues no respawn.
+            if (!preyActive) return;
+
             // isPrey decides which spawner call is used, so the matching type field has to be set
             // on the instance.
             if (!args.animalPrey.isPrey)
@@ -146,9 +151,8 @@ namespace CalvaLio
             // 0.
             yield return new WaitForSecondsRealtime(secondsBetweenSpawn);
 
-            // This flag is global, not per area, so a route in an area that has since been locked
-            // still respawns while activity is on.
-            if (preyActive)
+            // A route in an area that has since been locked does not respawn.
+            if (preyActive && RouteAreaAccessible(preyActivityRoute))
             {
                 Debug.Log("Spawned a " + animalType.ToString());
                 AnimalPrey animal = preySpawner.SpawnAnimalToRoute(animalType, preyActivityRoute);
@@ -162,7 +166,7 @@ namespace CalvaLio
         {
             yield return new WaitForSecondsRealtime(secondsBetweenSpawn);
 
-            if (preyActive)
+            if (preyActive && RouteAreaAccessible(preyActivityRoute))
             {
                 Debug.Log("Spawned a " + preyType.ToString());
                 AnimalPrey prey = preySpawner.SpawnPreyToRoute(preyType, preyActivityRoute);
@@ -170,6 +174,23 @@ namespace CalvaLio
                 prey.Died += StartWaitForNextSpawn;
             }
             else Debug.Log("Will not spawn prey. Area not active for prey spawning...");
+        }
+
+        /// <summary>
+        /// False when the route hangs under a route parent of an area that is locked now.
+        /// </summary>
+        private bool RouteAreaAccessible(PreyActivityRoute route)
+        {
+            GameObject routeParent = route.transform.parent.gameObject;
+            foreach (KeyValuePair<EnvironmentArea, bool> kvp in areaUnlockData.areaAccessibilitiesByArea)
+            {
+                if (!kvp.Value && (areaData.animalRouteParentsByArea.TryGetValue(kvp.Key, out GameObject animalParent) && animalParent == routeParent
+                    || areaData.preyRouteParentsByArea.TryGetValue(kvp.Key, out GameObject preyParent) && preyParent == routeParent))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
     }
 }
