@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using CalvaLio.Host;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -43,11 +45,22 @@ namespace CalvaLio.Tests
                 LoadMainScene();
                 Assert.StartsWith("You are currently banned from chatting for ", Send("hello"));
 
-                ObscuredPrefs.SetString("ChatBanLiftTime", DateTime.Now.AddSeconds(-1).ToString("G"));
+                ObscuredPrefs.SetString("ChatBanLiftTime", DateTime.Now.AddSeconds(-1).ToString("G", CultureInfo.InvariantCulture));
                 LoadMainScene();
                 Assert.Equal(Chat.NO_INFO_MESSAGE, Send("hello"));
                 Assert.Equal("Player: hello", Log().Last());
             }
+
+            // A player who left a room and joined one that already stood sees a ban lift there.
+            ObscuredPrefs.SetString("ChatBanLiftTime", DateTime.Now.AddSeconds(2).ToString("G", CultureInfo.InvariantCulture));
+            LoadMainScene();
+            Commands.Run("join Den");
+            PhotonNetwork.LeaveRoom();
+            typeof(Chat).GetMethod("OnJoinedRoom", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Chat.Instance, null);
+            Assert.StartsWith("You are currently banned from chatting for ", Send("hello"));
+            System.Threading.Thread.Sleep(2000);
+            Engine.Frame();
+            Assert.Equal(Chat.NO_INFO_MESSAGE, Send("hello"));
         }
 
         [Fact]

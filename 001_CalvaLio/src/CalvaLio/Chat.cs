@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -84,7 +85,7 @@ namespace CalvaLio
             var banLiftTimeString = ObscuredPrefs.GetString(BAN_LIFT_TIME, string.Empty);
             if (!string.IsNullOrEmpty(banLiftTimeString))
             {
-                this.banLiftTime = System.DateTime.Parse(banLiftTimeString);
+                this.banLiftTime = System.DateTime.Parse(banLiftTimeString, CultureInfo.InvariantCulture);
                 this.currentlyBanned = true;
             }
             ObscuredPrefs.SetBool("PlayerIsBanned", currentlyBanned);
@@ -275,9 +276,9 @@ namespace CalvaLio
                     break;
             }
 
-            // Stored with "G" and read back with DateTime.Parse, so both depend on the device's
-            // current culture.
-            ObscuredPrefs.SetString(BAN_LIFT_TIME, this.banLiftTime.ToString("G"));
+            // Stored with "G" and read back with DateTime.Parse, both in the invariant culture, so a
+            // change of the device's culture between sessions doesn't break the read.
+            ObscuredPrefs.SetString(BAN_LIFT_TIME, this.banLiftTime.ToString("G", CultureInfo.InvariantCulture));
 
             currentlyBanned = true;
             ObscuredPrefs.SetBool("PlayerIsBanned", currentlyBanned);
@@ -299,6 +300,7 @@ namespace CalvaLio
 
         private void OnJoinedRoom()
         {
+            this.enabled = true;
             photonView.RPC("SendJoinedMessage", PhotonTargets.All);
         }
 
