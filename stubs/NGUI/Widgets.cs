@@ -103,7 +103,7 @@ public class UIGrid : MonoBehaviour
     }
 }
 
-/// <summary>Tweens the alpha of the widget on its object from 'from' to 'to' over duration seconds.</summary>
+/// <summary>Tweens the alpha of the widget on its object from 'from' to 'to' over duration seconds of real time (a tween ignores the time scale by default).</summary>
 public class TweenAlpha : MonoBehaviour
 {
     public float from = 0f;
@@ -127,7 +127,7 @@ public class TweenAlpha : MonoBehaviour
 
     private void Update()
     {
-        factor = Mathf.Clamp01(factor + direction * Time.deltaTime / Mathf.Max(duration, 1E-05f));
+        factor = Mathf.Clamp01(factor + direction * Time.unscaledDeltaTime / Mathf.Max(duration, 1E-05f));
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
         {

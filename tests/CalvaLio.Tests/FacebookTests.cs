@@ -113,7 +113,6 @@ namespace CalvaLio.Tests
         {
             Engine.LoadScene("Init");
             PlayerPrefs.SetString("Mode", "Tutorial");
-            ObscuredPrefs.SetBool("TutorialIsComplete", true);
             PlayerPrefsX.SetBool("PlayerNameSet", true);
             PlayerPrefs.SetInt("DailyRewardNextDay", 4);
             Restart(true);

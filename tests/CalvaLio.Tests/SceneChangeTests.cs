@@ -39,6 +39,7 @@ namespace CalvaLio.Tests
             Assert.Equal(1f, cover.alpha);
             Engine.Run(1f);
             Assert.Equal(0f, cover.alpha);
+            Assert.True(Shown("SkipTutorial"));
         }
 
         [Fact]
@@ -51,8 +52,9 @@ namespace CalvaLio.Tests
             Assert.Null(GameObject.Find("NewPlayer"));
             Commands.Run("click PlayButton");
             RunUntil(() => Scene == "MainScene");
-            // Arriving in Tutorial mode, the main scene's tutorial decision ran and left Game mode.
-            Assert.True(ObscuredPrefs.GetBool("TutorialIsComplete"));
+            // Arriving in Tutorial mode, the re-enabled tutorial starts.
+            Assert.True(Shown("SkipTutorial"));
+            Commands.Run("send Tutorial SkipTutorial");
             Assert.False(PlayerPrefs.HasKey("tutorialEnabled"));
             string room = PhotonNetwork.room.Name;
 

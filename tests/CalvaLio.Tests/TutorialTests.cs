@@ -25,17 +25,16 @@ namespace CalvaLio.Tests
         private static void TutorialPrefs()
         {
             PlayerPrefs.SetString("Mode", "Tutorial");
-            ObscuredPrefs.SetBool("TutorialIsComplete", true);
             PlayerPrefsX.SetBool("PlayerNameSet", true);
         }
 
         [Fact]
-        public void OnStartTheTutorialGoesOutsideTutorialModeAndIsForceCompletedWhenNotYetCompleteOrAlreadyDone()
+        public void OnStartTheTutorialGoesOutsideTutorialModeAndIsForceCompletedWhenAlreadyDone()
         {
             Start(() => { });
             Assert.False(Shown("Tutorial") || Shown("SkipTutorial") || Main.IsComplete);
 
-            Action[] forced = { () => PlayerPrefs.SetString("Mode", "Tutorial"), () => { TutorialPrefs(); PlayerPrefsX.SetBool("TutorialPartiallyComplete", true); }, () => { TutorialPrefs(); ObscuredPrefs.SetBool("tutorialmainsceneComplete", true); } };
+            Action[] forced = { () => { TutorialPrefs(); ObscuredPrefs.SetBool("TutorialIsComplete", true); }, () => { TutorialPrefs(); PlayerPrefsX.SetBool("TutorialPartiallyComplete", true); }, () => { TutorialPrefs(); ObscuredPrefs.SetBool("tutorialmainsceneComplete", true); } };
             foreach (Action setup in forced)
             {
                 Engine.Reset();

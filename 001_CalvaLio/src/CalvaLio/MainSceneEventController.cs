@@ -47,8 +47,8 @@ namespace CalvaLio
                 return;
             }
 
-            // Not yet complete: force-complete so ChangeToGameMode runs and records completion.
-            if (!ObscuredPrefs.GetBool("TutorialIsComplete", false))
+            // Already complete: force-complete so ChangeToGameMode runs and leaves tutorial mode.
+            if (ObscuredPrefs.GetBool("TutorialIsComplete", false))
             {
                 TutorialEvent tutorialEvent = eventHolder.GetTutorialEvent("tutorialmainscene");
 
