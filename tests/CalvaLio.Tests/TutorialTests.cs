@@ -130,6 +130,23 @@ namespace CalvaLio.Tests
             Assert.True(Shown("ArrowSprite"));
             Engine.Run(0.2f);
             Assert.InRange(arrow.transform.position.y, 0.75f, 0.77f);
+
+            // A move cut off by a hide leaves the next move its full time; a point is reached as it is.
+            arrow.PointTo(new Vector3(-1f, -1f, 0f), Vector3.up);
+            Engine.Run(0.3f);
+            arrow.Deactivate();
+            reachedAt = null;
+            arrow.PointTo(new Vector3(-1f, -1f, 0f), Vector3.up);
+            Engine.Run(0.5f);
+            Assert.Null(reachedAt);
+            Engine.Run(0.55f);
+            Assert.Equal(new Vector3(-1f, -1f, 0f), arrow.transform.position);
+
+            // The drag repeats while time is paused.
+            Time.timeScale = 0f;
+            arrow.PerformDragAnimation(Vector3.zero, Vector3.right, Vector3.up);
+            Engine.Run(1.7f);
+            Assert.InRange(arrow.transform.localPosition.x, 0.1f, 0.3f);
         }
 
         [Fact]

@@ -98,6 +98,9 @@ namespace CalvaLio
         {
             StopThrob();
 
+            // A fixed point: no target to follow on the way or to hover over after.
+            target = null;
+
             if (!active)
             {
                 Activate();
@@ -121,6 +124,7 @@ namespace CalvaLio
         public void Deactivate()
         {
             StopAllCoroutines();
+            lerping = false;
             UIFramework.Instance.MoveOutChildren(transform);
             active = false;
 
@@ -141,6 +145,7 @@ namespace CalvaLio
         public void PerformDragAnimation(Vector3 from, Vector3 to, Vector3 pointDir)
         {
             StopAllCoroutines();
+            lerping = false;
             StartCoroutine(PlayDragLerpAnimation(from, to, pointDir));
         }
 
@@ -176,8 +181,11 @@ namespace CalvaLio
             // Target position is recomputed each frame so a moving target is followed.
             while (currentTime < lerpTime)
             {
-                targetOffset = (-pointDir * distanceFromTarget) + perpendicularOffset * new Vector3(pointDir.y, -pointDir.x);
-                targetPos = CalculateOffsetPosition((Vector2)target.position, targetOffset);
+                if (target)
+                {
+                    targetOffset = (-pointDir * distanceFromTarget) + perpendicularOffset * new Vector3(pointDir.y, -pointDir.x);
+                    targetPos = CalculateOffsetPosition((Vector2)target.position, targetOffset);
+                }
 
                 currentTime += Time.unscaledDeltaTime;
 
@@ -199,8 +207,12 @@ namespace CalvaLio
                 TargetReached();
             }
 
-            // Hovering starts only after the move finishes; it loops while lerping is false.
-            StartCoroutine(HoverTransform());
+            // Hovering over the target starts only after the move finishes; it loops while lerping
+            // is false.
+            if (target)
+            {
+                StartCoroutine(HoverTransform());
+            }
         }
 
         IEnumerator HoverOver3D(Transform target)
@@ -273,6 +285,7 @@ namespace CalvaLio
         public void PerformHover3D(Transform target, Vector3 pointDir, float disFromTarget)
         {
             StopAllCoroutines();
+            lerping = false;
             Activate();
             SetArrowPointDir(pointDir);
             distanceFromTarget = disFromTarget;
@@ -293,7 +306,7 @@ namespace CalvaLio
             }
 
             // Loops forever; only StopAllCoroutines ends it. Each 1s drag is followed by a 0.5s
-            // pause.
+            // pause, in real time like the drag, so it runs while time is paused.
             while (true)
             {
                 currentTime += Time.unscaledDeltaTime;
@@ -302,7 +315,7 @@ namespace CalvaLio
 
                 if (currentTime > lerpTime)
                 {
-                    yield return new WaitForSeconds(0.5f);
+                    yield return new WaitForSecondsRealtime(0.5f);
                     currentTime = 0;
                 }
 
