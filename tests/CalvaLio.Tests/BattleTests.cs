@@ -53,9 +53,13 @@ namespace CalvaLio.Tests
 
             // The next battle fights fresh animals with a wolf at full health, through to its end.
             winner = -1;
+            int turnsReady = 0;
+            controller.PlayerTurnReady += () => turnsReady++;
             Commands.Run("send Model StartBattle Jaguar");
             Assert.Equal(3, arena.BattleEntityTeams[1].battleEntities.Count(e => e.CurrentHealth == 35f));
             Assert.Equal(Wolf(0).TotalHealth, Wolf(0).CurrentHealth);
+            RunUntil(() => Shown("Ability1"));
+            Assert.Equal(1, turnsReady);
             Fight();
             Assert.NotEqual(-1, winner);
         }

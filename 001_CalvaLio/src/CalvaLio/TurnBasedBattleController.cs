@@ -133,11 +133,12 @@ namespace CalvaLio
 				}
 				battleEntityTeam.EntityRemoved -= playerAbilitySelectionHandler.AbortSelectionSequence;
 				battleEntityTeam.EntityRemoved -= actionExecutionHandler.AbortEntityAction;
-				// Passing false unpauses the timers.
-				battleEntityTeam.PauseAllEntityTiming(false);
+				// Paused, so no turn becomes ready once the battle is over.
+				battleEntityTeam.PauseAllEntityTiming(true);
 			}
 			playerAbilitySelectionHandler.SelectionFinished -= actionExecutionHandler.QueueActionSequence;
 			battleArenaResource.BattleEntityTeams[0].EntityTurnReady -= playerAbilitySelectionHandler.StartEntitySelectionSequence;
+			battleArenaResource.BattleEntityTeams[0].EntityTurnReady -= RaisePlayerTurnReady;
 			battleArenaResource.BattleEntityTeams[1].EntityTurnReady -= StartAISelectionSequenceAfterDelay;
 			battleAI.ActionParamsPrepared -= actionExecutionHandler.QueueActionSequence;
 			battleArenaResource.BattleEntityTeams[0].EntityRemoved -= CheckEndOfBattle;
