@@ -29,20 +29,23 @@ namespace CalvaLio.Tests
         [Fact]
         public void LoginIsRefusedUnder13AndOver13SucceedsWhileTheGameWaitsAndTheFirstLoginIsRememberedAndLoggedOnce()
         {
-            Restart(false).FBLogin();
+            FacebookController young = Restart(false);
+            young.FBLogin();
             Assert.Equal("This function is not available for under thirteens.", Text("Info"));
+            young.ShareLevelUp();
             Assert.Equal(0, Logged("FB.LogIn"));
+            Assert.Empty(activity);
 
             FacebookController fb = Restart(true);
             fb.FBLogin();
             Assert.Equal(0f, Time.timeScale);
-            Engine.Frame();
+            Frames(2);
             Assert.Equal(1f, Time.timeScale);
-            Assert.Equal(new[] { "started", "login", "ended", "login", "ended" }, activity);
+            Assert.Equal(new[] { "started", "login", "ended" }, activity);
             Assert.True(FB.IsLoggedIn && fb.HasLoggedInBefore);
 
             Restart(true).FBLogin();
-            Engine.Frame();
+            Frames(2);
             Assert.Equal(1, Logged("FB.Init"));
             Assert.Equal(3, Logged("FB.ActivateApp"));
             Assert.Equal(1, Logged("FB.LogAppEvent FBLogins"));
@@ -56,7 +59,7 @@ namespace CalvaLio.Tests
             fb.PromotionalLinkPostSuccessful += () => promoted++;
             fb.ScreenshotShareComplete += () => screenshots++;
             fb.PostPromotionalLink();
-            Engine.Frame();
+            Frames(2);
             Assert.Equal(0, Logged("FB.ShareLink"));
             activity.Clear();
 

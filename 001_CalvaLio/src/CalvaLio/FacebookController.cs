@@ -107,12 +107,16 @@ namespace CalvaLio
                 oversightModel.ShowInfo("This function is not available for under thirteens.");
                 return;
             }
-            // Read and publish logins are requested back to back, with the same callback. The
-            // started event fires after both requests.
-            FB.LogInWithReadPermissions(perms, AuthCallback);
+            // The publish login is requested once the read login has succeeded, so the two never
+            // run together and AuthCallback answers once. The started event fires after the read
+            // request.
             List<string> newPerms = new List<string>();
             newPerms.Add("publish_actions");
-            FB.LogInWithPublishPermissions(newPerms, AuthCallback);
+            FB.LogInWithReadPermissions(perms, readResult =>
+            {
+                if (FB.IsLoggedIn) FB.LogInWithPublishPermissions(newPerms, AuthCallback);
+                else AuthCallback(readResult);
+            });
             if (FacebookActivityStarted != null)
             {
                 FacebookActivityStarted();
@@ -137,17 +141,18 @@ namespace CalvaLio
         }
         public void PostPromotionalLink()
         {
-            if (FacebookActivityStarted != null)
-            {
-                FacebookActivityStarted();
-            }
-            // If the user is not logged in, it only logs in. The user has to call again to post.
+            // If the user is not logged in, it only logs in (a login brackets its own activity).
+            // The user has to call again to post.
             if (!FB.IsLoggedIn)
             {
                 FBLogin();
             }
             else
             {
+                if (FacebookActivityStarted != null)
+                {
+                    FacebookActivityStarted();
+                }
                 FB.ShareLink(
                             new Uri("http://calvalio.com/"),
                             "I love Wolf Evolution!",
@@ -159,31 +164,32 @@ namespace CalvaLio
         }
         void PromotionalPostCallback(IShareResult result)
         {
-            // On error or cancel, FacebookActivityEnded is not raised.
+            // The activity ends whatever the outcome; only a post that went through is announced.
             if (result.Error == null && !result.Cancelled)
             {
                 if (PromotionalLinkPostSuccessful != null)
                 {
                     PromotionalLinkPostSuccessful();
                 }
-                if (FacebookActivityEnded != null)
-                {
-                    FacebookActivityEnded();
-                }
+            }
+            if (FacebookActivityEnded != null)
+            {
+                FacebookActivityEnded();
             }
         }
         public void ShareLevelUp()
         {
-            if (FacebookActivityStarted != null)
-            {
-                FacebookActivityStarted();
-            }
+            // A login, refused or not, brackets its own activity.
             if (!FB.IsLoggedIn)
             {
                 FBLogin();
             }
             else
             {
+                if (FacebookActivityStarted != null)
+                {
+                    FacebookActivityStarted();
+                }
                 SharePlayerLevelUpPost();
             }
         }
@@ -225,9 +231,9 @@ namespace CalvaLio
         {
             if (result.Cancelled || !String.IsNullOrEmpty(result.Error))
             { }
-            else if (string.IsNullOrEmpty(result.PostId))
+            else
             {
-                // This branch is reached only when the share succeeded but returned no PostId.
+                // The share succeeded, whether or not it returned a PostId.
                 if (PlayerPrefs.GetInt("DidFB") == 0)
                 {
                     PlayerPrefs.SetInt("DidFB", 1);
@@ -251,7 +257,8 @@ namespace CalvaLio
             {
                 FacebookActivityStarted();
             }
-            // If the user is not logged in, it only logs in and no screenshot is taken.
+            // If the user is not logged in, it only logs in and no screenshot is taken. Either
+            // way a callback ends the activity once the work is done.
             if (FB.IsLoggedIn)
             {
                 screenshotTaker.TakeScreenshot(OnScreenshotTaken);
@@ -259,11 +266,6 @@ namespace CalvaLio
             else
             {
                 FBLogin();
-            }
-            // This fires before the asynchronous screenshot and upload finish.
-            if (FacebookActivityEnded != null)
-            {
-                FacebookActivityEnded();
             }
         }
         private void OnScreenshotTaken(Texture2D screenshot)
