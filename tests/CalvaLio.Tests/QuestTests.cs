@@ -170,6 +170,11 @@ namespace CalvaLio.Tests
             Assert.Same(starter, CharLevelQuestAssessor.ChooseBestCharacter(11, out levelUps));
             Assert.Equal(5, levelUps);
             Assert.Equal(0, CharLevelQuestAssessor.GetNumPossibleCharLevelQuests());
+
+            // The wolf at its max level is passed over even where the free one overshoots more.
+            CharLevelQuestAssessor.ClearQuestCharacter(grown);
+            Assert.Same(grown, CharLevelQuestAssessor.ChooseBestCharacter(1, out levelUps));
+            Assert.Equal(1, levelUps);
         }
     }
 }

@@ -60,6 +60,11 @@ namespace CalvaLio
                 {
                     continue;
                 }
+                // A wolf at its max level can't level up, so it can't carry a level quest.
+                if (XPandLevelBank.CalculateWolfLevel(all[i]) >= all[i].GetCharacterMaxLevel())
+                {
+                    continue;
+                }
 
                 int levelUps;
                 float fitness = CalculateFitness(all[i], desiredFeedCost, out levelUps);
