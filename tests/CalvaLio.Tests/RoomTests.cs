@@ -164,6 +164,9 @@ namespace CalvaLio.Tests
 
             LoadMainScene();
             Assert.Equal("AntlerWolf", PlayerSpawner.Instance.PlayerHorse.name);
+            // A wolf other than the selected one is announced as the one spawned.
+            Commands.Run("send Spawner ChangeWolf " + CharacterManager.Instance.AddCharacter(0, Personality.Beta).ID.Value);
+            Assert.Equal(0, PhotonNetwork.player.CustomProperties[HorsePhotonProperties.CURRENT_WOLF_PROPERTY_KEY]);
 
             PlayerSpawner.Instance.OnFailedToConnectToPhoton(DisconnectCause.ExceptionOnConnect);
             Assert.True(PhotonNetwork.offlineMode);

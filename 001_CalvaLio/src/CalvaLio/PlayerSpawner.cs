@@ -150,9 +150,7 @@ namespace CalvaLio
             navigator.FollowHorse();
             horseMovementUI.SetHorse(PlayerHorse, characterEntity);
             likesController.WolfChanged(characterEntity);
-            // This takes the selected wolf's ID, not the id argument, so after ChangeWolf the two
-            // can differ.
-            photonProperties.SetCurrentHorse(oversightModel.SelectedWolf.ID);
+            photonProperties.SetCurrentHorse(id);
             oversightModel.SetCurrentWolfTransform(PlayerHorse.transform);
             if (PlayerSpawned != null)
             {
