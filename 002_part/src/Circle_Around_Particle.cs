@@ -63,7 +63,7 @@ public partial class Circle_Around_Particle : MonoBehaviour
                 // Bobbing applies only in the flat orbit, because it overwrites y, which the
                 // upright orbit around Vector3.forward also moves.
                 if (!vertical_plane)
-                    transform.position = new Vector3(transform.position.x, sphereObject.transform.position.y + (up_down_multiply) * Mathf.Cos((Time.fixedTime + upDownSpeed)), transform.position.z);
+                    transform.position = new Vector3(transform.position.x, sphereObject.transform.position.y + (up_down_multiply) * Mathf.Cos((Time.fixedTime * upDownSpeed)), transform.position.z);
             }
         }
     }

@@ -39,7 +39,7 @@ namespace CalvaLio.Tests
 
             Assert.Equal(0f, upright.transform.position.z, 3);
             Assert.True(upright.transform.position.y > 0.1f);
-            Assert.Equal(Mathf.Cos(Time.fixedTime + 1f), bobbing.transform.position.y, 3);
+            Assert.Equal(Mathf.Cos(Time.fixedTime * bobbing.up_down_speed), bobbing.transform.position.y, 3);
         }
 
         [Fact]

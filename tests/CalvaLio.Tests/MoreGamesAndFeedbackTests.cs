@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using CalvaLio.Host;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -35,7 +36,7 @@ namespace CalvaLio.Tests
             LoadMainScene(2);
             Assert.Null(GameObject.Find("Dialog1(Clone)"));
 
-            ObscuredPrefs.SetString("DateStartedPlaying", DateTime.Now.Date.AddDays(-1).ToString("G"));
+            ObscuredPrefs.SetString("DateStartedPlaying", DateTime.Now.Date.AddDays(-1).ToString("G", CultureInfo.InvariantCulture));
             LoadMainScene(2);
             Assert.Equal("Are you enjoying the game?", Text("Body"));
             Commands.Run("click Dialog Close");
@@ -54,7 +55,7 @@ namespace CalvaLio.Tests
         [Fact]
         public void YesShowsTheRatingPanelWhoseClosingGivesTheFoodAndAnswersIt()
         {
-            ObscuredPrefs.SetString("DateStartedPlaying", DateTime.Now.Date.AddDays(-1).ToString("G"));
+            ObscuredPrefs.SetString("DateStartedPlaying", DateTime.Now.Date.AddDays(-1).ToString("G", CultureInfo.InvariantCulture));
             LoadMainScene(2);
             Commands.Run("click Dialog Button2");
             Assert.NotNull(GameObject.Find("Won Particles(Clone)"));

@@ -10,10 +10,10 @@ namespace CalvaLio
 		/// </summary>
 		public static IList<BattleEntityController> GetEntityWithMostHealthLost(IList<BattleEntityController> entities, int numOfTargets = 1)
 		{
-			// With enough slots for every fighter, the input list itself is returned.
+			// With enough slots for every fighter, every fighter is returned, still in order.
 			if (numOfTargets >= entities.Count)
 			{
-				return entities;
+				numOfTargets = entities.Count;
 			}
 
 			float[] maxHealthLosses = new float[numOfTargets];

@@ -22,16 +22,18 @@ namespace CalvaLio
 
         /// <summary>
         /// Subscribes after starting, so a conversation finishing synchronously would not raise
-        /// Finished.
+        /// Finished. Subscribed once however often it plays, and only until the conversation ends.
         /// </summary>
         public virtual void Play()
         {
             dialoguePopup.StartConversation(conversation, false);
+            dialoguePopup.ConversationFinished -= RaiseConversationFinished;
             dialoguePopup.ConversationFinished += RaiseConversationFinished;
         }
 
         private void RaiseConversationFinished(object sender, EventArgs args)
         {
+            dialoguePopup.ConversationFinished -= RaiseConversationFinished;
             if (Finished != null)
             {
                 Finished();

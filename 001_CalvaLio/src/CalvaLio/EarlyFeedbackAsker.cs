@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -37,14 +38,15 @@ namespace CalvaLio
             if (string.IsNullOrEmpty(dateStartedString))
             {
                 // Stored as the date only, so the dialog is allowed starting from the next
-                // calendar day, not after 24 hours.
+                // calendar day, not after 24 hours; in the invariant culture, so a change of the
+                // device's culture doesn't break the read.
                 this.dateStartedPlaying = TimeProvider.Now().Date;
-                dateStartedString = this.dateStartedPlaying.ToString("G");
+                dateStartedString = this.dateStartedPlaying.ToString("G", CultureInfo.InvariantCulture);
                 ObscuredPrefs.SetString(DATE_STARTED_PLAYING, dateStartedString);
             }
             else
             {
-                this.dateStartedPlaying = DateTime.Parse(dateStartedString);
+                this.dateStartedPlaying = DateTime.Parse(dateStartedString, CultureInfo.InvariantCulture);
             }
         }
         

@@ -319,7 +319,7 @@ namespace CalvaLio
 
         public static bool CheckForProfanityForgiven(string text)
         {
-            text = text.ToLower();
+            text = text.ToLowerInvariant();
             foreach (string word in forgivenBadwords)
             {
                 if (text.IndexOf(word) >= 0)
@@ -332,7 +332,7 @@ namespace CalvaLio
 
         public static bool CheckForProfanityHeavy(string text)
         {
-            text = text.ToLower();
+            text = text.ToLowerInvariant();
             foreach (string word in heavyBadwords)
             {
                 if (text.IndexOf(word) >= 0)
@@ -345,7 +345,7 @@ namespace CalvaLio
 
         public static bool CheckForProfanityHidden(string text)
         {
-            text = text.ToLower();
+            text = text.ToLowerInvariant();
             foreach (string word in hiddenBadwords)
             {
                 if (text.IndexOf(word) >= 0)

@@ -27,7 +27,7 @@ namespace CalvaLio
             // With a four-letter type, the prefix "MAIN 004217 " is 12 characters long, so
             // Substring(12) leaves just the display name. This relies on the type name being
             // exactly four letters.
-            if (roomName.Length > 13)
+            if (roomName.Length > 12)
             {
                 return roomName.Substring(12);
             }
