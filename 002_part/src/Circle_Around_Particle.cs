@@ -15,6 +15,7 @@ public partial class Circle_Around_Particle : MonoBehaviour
     public bool vertical_plane;
     public bool up_down_motion;
     private Transform trans;
+    private float bobPhase;
 
     public Circle_Around_Particle()
     {
@@ -60,10 +61,13 @@ public partial class Circle_Around_Particle : MonoBehaviour
                 if (Shock_effect)
                     upDownSpeed = Random.Range(up_down_speed - 0.1f, up_down_speed + JITTER / 10);
 
+                // The bob's phase advances at its speed, so a jittered speed never makes it jump.
+                bobPhase += upDownSpeed * Time.deltaTime;
+
                 // Bobbing applies only in the flat orbit, because it overwrites y, which the
                 // upright orbit around Vector3.forward also moves.
                 if (!vertical_plane)
-                    transform.position = new Vector3(transform.position.x, sphereObject.transform.position.y + (up_down_multiply) * Mathf.Cos((Time.fixedTime * upDownSpeed)), transform.position.z);
+                    transform.position = new Vector3(transform.position.x, sphereObject.transform.position.y + (up_down_multiply) * Mathf.Cos(bobPhase), transform.position.z);
             }
         }
     }

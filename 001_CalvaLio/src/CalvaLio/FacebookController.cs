@@ -114,8 +114,14 @@ namespace CalvaLio
             newPerms.Add("publish_actions");
             FB.LogInWithReadPermissions(perms, readResult =>
             {
-                if (FB.IsLoggedIn) FB.LogInWithPublishPermissions(newPerms, AuthCallback);
-                else AuthCallback(readResult);
+                if (FB.IsLoggedIn)
+                {
+                    FB.LogInWithPublishPermissions(newPerms, AuthCallback);
+                }
+                else
+                {
+                    AuthCallback(readResult);
+                }
             });
             if (FacebookActivityStarted != null)
             {
