@@ -200,11 +200,11 @@ namespace CalvaLio
 
             // This is a squared distance, so the default drop distance of 10 means a new trail
             // point after about 3.16 units.
-            float powVal = Vector3.SqrMagnitude(transform.position - previousWPPosition);
+            float sqrDistance = Vector3.SqrMagnitude(transform.position - previousWPPosition);
             // Abs does not change the result, because a squared magnitude is never negative.
-            powVal = Mathf.Abs(powVal);
+            sqrDistance = Mathf.Abs(sqrDistance);
 
-            if (powVal > trailWaypointDropDis) //if the distance is bigger than chosen, then generate a new way point at transform position
+            if (sqrDistance > trailWaypointDropDis) //if the distance is bigger than chosen, then generate a new way point at transform position
             {
                 preyTrail.Add(transform.position);
                 previousWPPosition = transform.position;
@@ -397,10 +397,10 @@ namespace CalvaLio
 
         private bool IsWithinSqrDistanceOfPoint(Vector3 point, float distance)
         {
-            float powVal = Vector3.SqrMagnitude(transform.position - point);
-            powVal = Mathf.Abs(powVal);
+            float sqrDistance = Vector3.SqrMagnitude(transform.position - point);
+            sqrDistance = Mathf.Abs(sqrDistance);
             // distance is compared to the squared magnitude, so callers pass a squared radius.
-            return powVal < distance;
+            return sqrDistance < distance;
         }
         #endregion
 

@@ -142,15 +142,15 @@ namespace CalvaLio
 			}
 		}
 
-		public void RemoveOverlayFromTeamList(BattleEntityOverlay preyOverlay)
+		public void RemoveOverlayFromTeamList(BattleEntityOverlay overlay)
 		{
-			if (preyOverlay.battleTeam == BattleTeam.PLAYER)
+			if (overlay.battleTeam == BattleTeam.PLAYER)
 			{
-				playerOverlayList.Remove(preyOverlay);
+				playerOverlayList.Remove(overlay);
 			}
 			else
 			{
-				enemyOverlayList.Remove(preyOverlay);
+				enemyOverlayList.Remove(overlay);
 			}
 		}
 	}

@@ -27,7 +27,7 @@ namespace CalvaLio
         /// </summary>
         public static int GetNumPossibleCharLevelQuests()
         {
-            int num = 0;
+            int count = 0;
             IList<CharacterEntity> all = CharacterManager.Instance.GetAllCharacters();
             for (int i = 0; i < all.Count; i++)
             {
@@ -39,10 +39,10 @@ namespace CalvaLio
                 {
                     continue;
                 }
-                num++;
+                count++;
             }
 
-            return num;
+            return count;
         }
 
         public static CharacterEntity ChooseBestCharacter(int desiredFeedCost, out int levelUpsReq)

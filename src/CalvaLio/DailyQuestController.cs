@@ -59,16 +59,16 @@ namespace CalvaLio
 
         protected override void InitialiseQuestChest()
         {
-            DailyQuestModel DailyQuestModel = (DailyQuestModel)QuestsModel;
+            DailyQuestModel dailyQuestModel = (DailyQuestModel)QuestsModel;
             
-            currentQuestChest = DailyQuestModel.CurrentQuestChest;
+            currentQuestChest = dailyQuestModel.CurrentQuestChest;
             questsUI.UpdateChestProgressBar(currentQuestChest, instant: true);
 
             // countdown
-            dailyTimer = DailyQuestModel.GetCountdownTimer();
+            dailyTimer = dailyQuestModel.GetCountdownTimer();
             if (!dailyTimer.HasFinished())
             {
-                questsUI.ShowDailyQuestCountdown(DailyQuestModel.GetCountdownTimer());
+                questsUI.ShowDailyQuestCountdown(dailyQuestModel.GetCountdownTimer());
             }
             else
             {

@@ -85,14 +85,14 @@ namespace CalvaLio
                 if (oversightModel.PlayerXpBank.PlayerLevel >= areaReq.Value)
                 {
                     // hunt quest
-                    PreyType preYAnimal;
-                    if (Area.preyTypesByArea.TryGetValue(area, out preYAnimal))
+                    PreyType preyAnimal;
+                    if (Area.preyTypesByArea.TryGetValue(area, out preyAnimal))
                     {
                         // Areas that share a prey or animal produce just one quest for it.
-                        if (!huntQuestAnimals.Contains(preYAnimal))
+                        if (!huntQuestAnimals.Contains(preyAnimal))
                         {
-                            questList.Add(DailyQuestDef.CreateHuntQuest(preYAnimal));
-                            huntQuestAnimals.Add(preYAnimal);
+                            questList.Add(DailyQuestDef.CreateHuntQuest(preyAnimal));
+                            huntQuestAnimals.Add(preyAnimal);
                         }
                     }
 

@@ -145,8 +145,8 @@ namespace CalvaLio
             Destroy(currentParticles);
             currentParticles = null;
 
-            const int adBonusWood = 300;
-            food.AddSupply(adBonusWood);
+            const int rateUsFoodBonus = 300;
+            food.AddSupply(rateUsFoodBonus);
             // The "Yes" path is marked as given only once the rating panel closes and the food has
             // been added; closing before that leaves it unset.
             SetFeedbackGiven();

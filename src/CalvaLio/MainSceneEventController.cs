@@ -90,8 +90,8 @@ namespace CalvaLio
             // right after starting.
             if (!eventHolder.CheckIfEventIsDirty("tutorialmainscene") && PlayerPrefsX.GetBool("PlayerNameSet"))
             {
-                TutorialEvent te = eventHolder.StartEvent("tutorialmainscene");
-                te.EventCompleted += ChangeToGameMode;
+                TutorialEvent tutorialEvent = eventHolder.StartEvent("tutorialmainscene");
+                tutorialEvent.EventCompleted += ChangeToGameMode;
                 ObscuredPrefs.SetBool("TutorialIsDirty", true);
             }
             else
@@ -129,14 +129,14 @@ namespace CalvaLio
         /// </summary>
         private void ChangeToGameMode(object sender, EventArgs args)
         {
-            TutorialEvent el = sender as TutorialEvent;
+            TutorialEvent tutorialEvent = sender as TutorialEvent;
             PlayerPrefs.SetString("Mode", "Game");
             ObscuredPrefs.SetBool("TutorialIsComplete", true);
             Destroy(tutorialSkipButton);
 
             if (TutorialComplete != null)
             {
-                TutorialComplete(el);
+                TutorialComplete(tutorialEvent);
             }
         }
     }

@@ -53,8 +53,8 @@ namespace CalvaLio
         {
             // Each panel is parented under the grid so Reposition arranges it; the prefab must
             // carry GamePromoDisplay.
-            var _gamePanel = NGUITools.AddChild(this.gamesGrid.gameObject, this.gamePromoPrefab).GetComponent<GamePromoDisplay>();
-            _gamePanel.SetGameDetails(gameInfo);
+            var gamePanel = NGUITools.AddChild(this.gamesGrid.gameObject, this.gamePromoPrefab).GetComponent<GamePromoDisplay>();
+            gamePanel.SetGameDetails(gameInfo);
         }
     }
 }

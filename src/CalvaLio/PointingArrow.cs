@@ -233,8 +233,8 @@ namespace CalvaLio
                 // Sin(pi*t) on t in [0,1] goes 0 to 1 to 0, one bob per cycle; t resets at 1.
                 perc = Mathf.Sin(Mathf.PI * currentTime);
 
-                Vector3 targetSceenPoint = gameCamera.WorldToScreenPoint(target.position);
-                targetPointRelativeToCanvas = uiCamera.ScreenToWorldPoint(targetSceenPoint) - (pointDir * distanceFromTarget);
+                Vector3 targetScreenPoint = gameCamera.WorldToScreenPoint(target.position);
+                targetPointRelativeToCanvas = uiCamera.ScreenToWorldPoint(targetScreenPoint) - (pointDir * distanceFromTarget);
                 targetPointRelativeToCanvas.z = 0;
                 transform.position = Vector3.Lerp(targetPointRelativeToCanvas, targetPointRelativeToCanvas - (pointDir * 0.05f), perc);
                 if (currentTime >= 1)
