@@ -19,10 +19,8 @@ public partial class Circle_Around_Particle : MonoBehaviour
 
     public Circle_Around_Particle()
     {
-        float a = 2f;
         dir = 1;
-        // speedMult is an int, so this stores 2.
-        speedMult = (int)a;
+        speedMult = 2;
         up_down_speed = 1f;
         up_down_multiply = 1f;
         JITTER = 5f;
@@ -51,7 +49,7 @@ public partial class Circle_Around_Particle : MonoBehaviour
 
             if (vertical_plane)
                 transform.RotateAround(sphereObject.position, Vector3.forward, (speed * 20) * Time.deltaTime);
-            else if (!vertical_plane)
+            else
                 transform.RotateAround(sphereObject.position, Vector3.up, (speed * 20) * Time.deltaTime);
 
             if (up_down_motion)

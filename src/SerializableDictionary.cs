@@ -53,9 +53,8 @@ public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>, IS
         }
 
         this.Clear ();
-        int num = this.m_keys.Length;
 		
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < this.m_keys.Length; i++)
         {
             // A duplicate key in the arrays keeps its last value. A null key makes Dictionary
             // throw.
@@ -72,21 +71,16 @@ public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>, IS
     {
         // Snapshots the entries in enumeration order, with index i of the keys matching index i of
         // the values.
-        int num = base.Count;
-        this.m_keys = new TKey[num];
-        this.m_values = new TValue[num];
-        int num2 = 0;
+        this.m_keys = new TKey[base.Count];
+        this.m_values = new TValue[base.Count];
+        int index = 0;
 		
-        using (Dictionary<TKey, TValue>.Enumerator enumerator = base.GetEnumerator())
+        foreach (KeyValuePair<TKey, TValue> keyValuePair in this)
         {
-            while (enumerator.MoveNext())
-            {
-                KeyValuePair<TKey, TValue> keyValuePair = enumerator.Current;
-                this.m_keys[num2] = keyValuePair.Key;
-                this.m_values[num2] = keyValuePair.Value;
+            this.m_keys[index] = keyValuePair.Key;
+            this.m_values[index] = keyValuePair.Value;
 				
-                num2++;
-            }
+            index++;
         }
     }
 }

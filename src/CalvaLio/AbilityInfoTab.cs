@@ -59,7 +59,6 @@ namespace CalvaLio
 			// Nothing happens until an ability has been selected.
 			if (currentlySelectedAbility != null)
 			{
-				string attackTrigger = AbilityResource.AbilityDatabase[currentlySelectedAbility.AbilityKey].attackTrigger;
                 var ability = AbilityResource.AbilityDatabase[currentlySelectedAbility.AbilityKey];
 				var abilityTransformationView = MainSceneUIManager.Instance.GetView(ViewNames.NewSkillView) as SkillTransformationView;
 			 

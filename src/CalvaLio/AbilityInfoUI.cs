@@ -46,7 +46,6 @@ namespace CalvaLio
 
         private void SetDamageLabel(Ability ability)
         {
-            TermWithParameters term;
             string key;
             // Heal shows a healing range, shield shows no range, everything else a damage range.
             if (ability.AbilityKey == Abilities.Heal)
@@ -68,8 +67,7 @@ namespace CalvaLio
             parameters.Add(new LocalizationParamsManager.ParamValue("MIN", ability.baseDamageRange.x.ToString()));
             parameters.Add(new LocalizationParamsManager.ParamValue("MAX", ability.baseDamageRange.y.ToString()));
 
-            term = new TermWithParameters(key, parameters);
-            this.damageRangeLabel.SetTextFromTerm(term);
+            this.damageRangeLabel.SetTextFromTerm(new TermWithParameters(key, parameters));
         }
 
         public void Hide()
@@ -124,7 +122,6 @@ namespace CalvaLio
 
         private TermWithParameters GetHowlAbilityDescriptionTerm(int abilityLevel)
         {
-            TermWithParameters term;
             List<LocalizationParamsManager.ParamValue> parameters = new List<I2.Loc.LocalizationParamsManager.ParamValue>();
             // Level 0 gives 2 wolves and levels 1 and 2 give 3; MIN is level+1 against a fixed MAX
             // of 3.
@@ -132,51 +129,43 @@ namespace CalvaLio
             parameters.Add(new LocalizationParamsManager.ParamValue("MIN", (abilityLevel + 1).ToString()));
             parameters.Add(new LocalizationParamsManager.ParamValue("MAX", 3.ToString()));
 
-            term = new TermWithParameters("HowlAbilityDescription", parameters);
-            return term;
+            return new TermWithParameters("HowlAbilityDescription", parameters);
         }
 
         private TermWithParameters GetHealAbilityDescriptionTerm(int abilityLevel)
         {
-            TermWithParameters term;
             List<LocalizationParamsManager.ParamValue> parameters = new List<I2.Loc.LocalizationParamsManager.ParamValue>();
             // Wolves affected grow with level: level 0 gives 1, level 2 gives 3.
             parameters.Add(new LocalizationParamsManager.ParamValue("NUMWOLVES", (abilityLevel + 1).ToString()));
             parameters.Add(new LocalizationParamsManager.ParamValue("MIN", (abilityLevel + 1).ToString()));
             parameters.Add(new LocalizationParamsManager.ParamValue("MAX", "3"));
 
-            term = new TermWithParameters("HealAbilityDescription", parameters);
-            return term;
+            return new TermWithParameters("HealAbilityDescription", parameters);
         }
 
         private TermWithParameters GetShieldAbilityDescriptionTerm(int abilityLevel)
         {
-            TermWithParameters term = new TermWithParameters("ShieldAbilityDescription", new LocalizationParamsManager.ParamValue("NUMWOLVES", (abilityLevel + 1).ToString()));
-            return term;
+            return new TermWithParameters("ShieldAbilityDescription", new LocalizationParamsManager.ParamValue("NUMWOLVES", (abilityLevel + 1).ToString()));
         }
 
         private TermWithParameters GetPoisonAbilityDescriptionTerm(int abilityLevel)
         {
-            TermWithParameters term;
             List<LocalizationParamsManager.ParamValue> parameters = new List<I2.Loc.LocalizationParamsManager.ParamValue>();
             parameters.Add(new LocalizationParamsManager.ParamValue("MIN", (abilityLevel + 1).ToString()));
             parameters.Add(new LocalizationParamsManager.ParamValue("MAX", "3"));
 
-            term = new TermWithParameters("PoisonAbilityDescription", parameters);
-            return term;
+            return new TermWithParameters("PoisonAbilityDescription", parameters);
         }
 
         private static TermWithParameters GetAttackAbilityDescriptionTerm(int abilityLevel)
         {
-            TermWithParameters term;
             List<LocalizationParamsManager.ParamValue> parameters = new List<I2.Loc.LocalizationParamsManager.ParamValue>();
             // Shared by all attack abilities: MIN is level+1 against a fixed 3, so level 0 reads 1
             // of 3.
             parameters.Add(new LocalizationParamsManager.ParamValue("MIN", (abilityLevel + 1).ToString()));
             parameters.Add(new LocalizationParamsManager.ParamValue("MAX", "3"));
 
-            term = new TermWithParameters("AttackAbilityDescription", parameters);
-            return term;
+            return new TermWithParameters("AttackAbilityDescription", parameters);
         }
 
         private void SetPersonalityRequiredLabel(Ability ability)

@@ -269,10 +269,10 @@ namespace CalvaLio
                     this.banLiftTime = TimeProvider.Now().AddMinutes(timeToBanFor.Duration);
                     break;
                 case (TimeUnit.hours):
-                    this.banLiftTime = TimeProvider.Now().AddHours((double)timeToBanFor.Duration);
+                    this.banLiftTime = TimeProvider.Now().AddHours(timeToBanFor.Duration);
                     break;
                 case (TimeUnit.days):
-                    this.banLiftTime = TimeProvider.Now().AddDays((double)timeToBanFor.Duration);
+                    this.banLiftTime = TimeProvider.Now().AddDays(timeToBanFor.Duration);
                     break;
             }
 

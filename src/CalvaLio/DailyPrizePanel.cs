@@ -79,7 +79,7 @@ namespace CalvaLio
             this.rewardIcon.spriteName = "horse_" + reward.Value;
             // Only the horse path sets a width, so a panel reused for meat or gems keeps this
             // width.
-            this.rewardIcon.width = 0x77;
+            this.rewardIcon.width = 119;
         }
 
         private void SetRewardText(int rewardValue, string rewardName)

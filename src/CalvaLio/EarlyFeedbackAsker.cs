@@ -117,7 +117,7 @@ namespace CalvaLio
             enjoyingGameDialog.Hide();
             SoundManager.Instance.PlayForwardButton();
 
-            currentParticles = (GameObject) Instantiate(wonParticles, this.wonParticlesSpawn.transform.position, Quaternion.identity);
+            currentParticles = Instantiate(wonParticles, this.wonParticlesSpawn.transform.position, Quaternion.identity);
             SoundManager.Instance.PlayLevelUp();
             StartCoroutine(ShowRateUsDelay());
         }

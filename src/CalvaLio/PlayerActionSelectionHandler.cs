@@ -46,8 +46,6 @@ namespace CalvaLio
 
 		private void ShowAbilitySelectionUI(BattleEntityController battleEntity)
 		{
-			AbilitySet abilitySet = battleEntity.AbilitySet;
-
 			abilitySelectionHandler.ShowAbilitySelectionUI(battleEntity);
 			// Removed again in OnAbilitySelected, so each turn gets exactly one ability choice.
 			abilitySelectionHandler.AbilitySelected += OnAbilitySelected;

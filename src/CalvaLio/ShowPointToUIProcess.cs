@@ -19,7 +19,6 @@ namespace CalvaLio
         public ShowPointToUIProcess(PointingArrow pointingArrow, PointingArrowData pointingArrowData)
         {
             this.pointingArrow = pointingArrow;
-            hideWhenFinished = hideWhenFinished;
             target = pointingArrowData.target;
             pointDir = pointingArrowData.pointDir;
             disFromTarget = pointingArrowData.disFromTarget;

@@ -22,7 +22,6 @@ namespace CalvaLio.Dialogue
         {
             // Create copies the template, giving each clip its own settings.
             var playable = ScriptPlayable<DialogueBehaviour>.Create(graph, template);
-            DialogueBehaviour clone = playable.GetBehaviour();
             return playable;
         }
     }

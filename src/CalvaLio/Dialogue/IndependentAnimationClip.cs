@@ -22,7 +22,6 @@ namespace CalvaLio.Dialogue
         {
             // Create copies the template, so each clip keeps its own first-frame flag.
             var playable = ScriptPlayable<IndependentAnimationBehaviour>.Create(graph, template);
-            IndependentAnimationBehaviour clone = playable.GetBehaviour();
             return playable;
         }
     }
