@@ -63,7 +63,7 @@ namespace CalvaLio
                 createNewQuests = true;
             }
 
-            int[] questTypes = PlayerPrefsUtility.GetIntArray(PrefsPrefix + QUEST_TYPES, -1, 5);
+            int[] questTypes = PlayerPrefsUtility.GetIntArray(PrefsPrefix + QUEST_TYPES, -1, NUM_SLOTS);
             int numQuestsInArray = GetNumQuestsInArray(questTypes);
             // With no saved quests, or a timer created fresh, there is nothing to load, so new
             // quests are made.
@@ -114,7 +114,7 @@ namespace CalvaLio
 
             IList<DailyQuestDef> finalQuests = new List<DailyQuestDef>();
             // Because the list was shuffled first, taking the first five gives a random pick.
-            for (int i = 0; i < allPossibleQuests.Count && i < 5; i++)
+            for (int i = 0; i < allPossibleQuests.Count && i < NUM_SLOTS; i++)
             {
                 finalQuests.Add(allPossibleQuests[i]);
             }
@@ -137,14 +137,14 @@ namespace CalvaLio
         private void SaveDailyQuests()
         {
             // save the quest types for each index
-            int[] questTypes = new int[5];
+            int[] questTypes = new int[NUM_SLOTS];
             // This assumes there are at most five quests, or the index overflows the array.
             for (int i = 0; i < currentQuestList.Count; i++)
             {
                 questTypes[i] = (int)currentQuestList[i].Type;
             }
             // remaining slots filled with -1
-            for (int i = currentQuestList.Count; i < 5; i++)
+            for (int i = currentQuestList.Count; i < NUM_SLOTS; i++)
             {
                 questTypes[i] = -1;
             }
@@ -177,14 +177,14 @@ namespace CalvaLio
         /// </summary>
         private int GetNumQuestsInArray(int[] quests)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < NUM_SLOTS; i++)
             {
                 if (quests[i] == -1)
                 {
                     return i;
                 }
             }
-            return 5;
+            return NUM_SLOTS;
         }
 
         private void OnLevelUp(object sender, IntIdEventArgs args)

@@ -10,7 +10,7 @@ namespace CalvaLio
     /// </summary>
     public abstract class QuestModel
     {
-        private const int NUM_SLOTS = 5;
+        protected const int NUM_SLOTS = 5;
 
         // player prefs
         private const string REQ_QUANTITIES = "ReqQuantities";
