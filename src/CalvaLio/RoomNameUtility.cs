@@ -69,7 +69,7 @@ namespace CalvaLio
         private static string CreateRandomRoomID()
         {
             // Range excludes 1000000, and "D6" zero-pads, so the id is always six digits: 42
-            // becomes "004217"-style "000042".
+            // becomes "000042".
             return UnityEngine.Random.Range(0, 1000000).ToString("D6");
         }
 
