@@ -3,7 +3,7 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 
 [Serializable]
-public partial class Circle_Around_Particle : MonoBehaviour
+public class Circle_Around_Particle : MonoBehaviour
 {
     public int dir;
     public int speedMult;
